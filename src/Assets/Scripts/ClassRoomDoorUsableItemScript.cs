@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ClassRoomDoorUsableItemScript : UsableItemClass
+{
+    bool wasWorked = false;
+
+    protected override void OnClick()
+    {
+        base.OnClick();
+
+        if( !wasWorked )
+        {
+            wasWorked = true;
+
+            GameManagerScript.cameraScript.FadeOutIn( () =>
+            {
+                GameManagerScript.cameraScript.GoToSchool();
+            } );
+        }
+    }
+}

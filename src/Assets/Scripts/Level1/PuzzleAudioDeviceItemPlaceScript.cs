@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PuzzleAudioDeviceItemPlaceScript : MonoBehaviour {
+    public Collider2D collider2DComponent;
+    public int itemID;
+    [HideInInspector]
+    public bool isEmpty=true;
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+
+public class PuzzleBTHExitButton : MonoBehaviour {
+    public Button exitButton;
+    static UnityAction bl;
+
+    void Start () {
+        exitButton.onClick.AddListener (delegate {
+            GameManagerScript.cameraScript.GoToHalAndKitchen ();
+        });
+    }
+	void Update () {
+	
+	}
+}

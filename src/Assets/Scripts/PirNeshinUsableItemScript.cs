@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class PirNeshinUsableItemScript : UsableItemClass
+{
+    protected override void OnStart()
+    {
+        base.OnStart();
+
+        if( NoteBookScript.IsPageAdded( 6 ) )
+        {
+            gameObject.SetActive( false );
+        }
+    }
+
+    protected override void OnClick()
+    {
+        base.OnClick();
+
+        GameManagerScript.SetLevelTarget( this, transform.position );
+    }
+
+    protected override void OnInTarget()
+    {
+        base.OnInTarget();
+
+        NoteBookScript.AddPage( 6 );
+        gameObject.SetActive( false );
+    }
+}

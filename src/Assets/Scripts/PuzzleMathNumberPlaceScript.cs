@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PuzzleMathNumberPlaceScript : MonoBehaviour {
+  public Collider2D collider2DComponent;
+  public int itemID;
+
+  [HideInInspector]
+  public bool isEmpty = true;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PuzzleMathUsableItemScript : UsableItemClass
+{
+    protected override void OnClick()
+    {
+        base.OnClick();
+
+        GameManagerScript.StartOrEndPuzzleMath( true );
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class VanDemoFadeSpriteAnimationEventScript : MonoBehaviour {
+
+    public void LoadGameLevel()
+    {
+        LoadingLevelManagerScript.LoadLevel("GameLevel");
+    }
+}

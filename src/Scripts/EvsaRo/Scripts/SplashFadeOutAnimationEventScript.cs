@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SplashFadeOutAnimationEventScript : MonoBehaviour
+{
+	public void LoadMenuLevel()
+	{
+		LoadingLevelManagerScript.LoadLevel("MenuLevel");
+	}
+}

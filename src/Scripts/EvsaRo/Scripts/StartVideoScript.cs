@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StartVideoScript : MonoBehaviour
+{
+	public void LoadGameEvent()
+	{
+		LoadingLevelManagerScript.LoadLevel("GameLevel");
+	}
+}
