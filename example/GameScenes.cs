@@ -46,9 +46,10 @@ public static class GameScenes
         return sprite;
     }
 
-    public static AudioSource Sound(GameObject go, float seconds = 1)
+    public static AudioSource Sound(GameObject go, float seconds = 1, bool loop = false)
     {
         var source = go.AddComponent<AudioSource>();
+        source.loop = loop;
         source.clip = AudioClip.Create(go.name, (int)(seconds * 44100), 1, 44100, false);
         return source;
     }
@@ -124,8 +125,8 @@ public static class GameScenes
         game._cameraBlurImageEffect.enabled = false;
 
         GameObject character = Make("Character", root, 0, -2.5f);
-        Sound(character, 0.5f);
-        Sound(character, 0.5f);
+        Sound(character, 0.5f, true);
+        Sound(character, 0.5f, true);
         var body = character.AddComponent<BoxCollider2D>();
         body.size = new Vector2(1, 3);
         var characterScript = character.AddComponent<CharacterScript>();

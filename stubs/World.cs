@@ -230,7 +230,8 @@ namespace UnityEngine
         }
     }
 
-    // Play makes isPlaying true until Stop or until its clip's length has passed; with no clip nothing plays.
+    // Play makes isPlaying true until Stop or until its clip's length has passed (unless it loops);
+    // with no clip nothing plays.
     public sealed class AudioSource : Behaviour
     {
         bool playing;
@@ -238,7 +239,8 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
-        public bool isPlaying { get { return playing && clip != null && Engine.time - startTime < clip.length; } }
+        public bool loop { get; set; }
+        public bool isPlaying { get { return playing && clip != null && (loop || Engine.time - startTime < clip.length); } }
 
         public void Play()
         {
