@@ -17,7 +17,7 @@ public class HintButtonManagerScript : MonoBehaviour {
                 GameManagerScript.hintButton.gameObject.SetActive(true);
             }
 
-            if (curPuzzleUseTime <= puzzleUseTime) {
+            if (curPuzzleUseTime < puzzleUseTime) {
                 canHint = false;
                 curPuzzleUseTime += Time.deltaTime;
             } else {
@@ -31,7 +31,7 @@ public class HintButtonManagerScript : MonoBehaviour {
                 GameManagerScript.hintButton.gameObject.SetActive(false);
             }
 
-            if (curPublicUseTime <= publicUseTime) {
+            if (curPublicUseTime < publicUseTime) {
                 canHint = false;
                 curPublicUseTime += Time.deltaTime;
             } else {
