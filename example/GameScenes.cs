@@ -187,7 +187,7 @@ public static class GameScenes
         game._dialogManagerScript.dialogGameObject = Make("Dialog", root, active: false);
         game._dialogManagerScript.dialogText = game._dialogManagerScript.dialogGameObject.AddComponent<Text>();
         game._hintButton = MakeButton("hintButton", root, false);
-        game._hintButton.gameObject.AddComponent<HintButtonManagerScript>().onImage = Make<Image>("hintFill", root);
+        Make<HintButtonManagerScript>("HintManager", root).onImage = Make<Image>("hintFill", game._hintButton.gameObject);
         game._inventoryGameObject = Make("Inventory", root);
         game._inventoryScript = BuildInventory(game._inventoryGameObject);
         BuildNoteBook(root, game);

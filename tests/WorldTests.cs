@@ -322,4 +322,270 @@ public class WorldTests : GameTest
         Player.Run(3.5f);
         Assert.Equal(CameraScript.STATE_CLASS_ROOM, Cam.curState);
     }
+
+    static void Use(UsableItemClass item, float seconds)
+    {
+        Player.Click(item.usableGameObjectButton.gameObject);
+        Player.Run(seconds);
+    }
+
+    [Fact]
+    public void PickUpsGoIntoTheInventory()
+    {
+        WokenUp();
+        Load("GameLevel");
+        var car = Item<MahdiyarRoomCarUsableItemScript>("Car", 1);
+        var ard = Item<HalAndKitchenArdAndOilUsableItemScript>("Ard", 2);
+        var oil = Item<HalAndKitchenArdAndOilUsableItemScript>("Oil", 3);
+        oil.isArd = false;
+        var wheat = Item<HalAndKitchenWheatBagUsableItem>("WheatBag", 4);
+        var cake = Item<HalAndKitchenCakeOnTableUsableItem>("Cake", 5);
+        var egg = Item<PuzzleMorghPickUpEggUsableItemScript>("Egg", 6);
+        egg.spriteRendererComponent = egg.graphicGameObjectSpriteRenderer;
+        var milk = Item<PuzzleMilkMilkUsableItemScript>("Milk", 7);
+        milk.spriteRendereComponent = milk.childSpriteRendereComponent = milk.graphicGameObjectSpriteRenderer;
+        Activate(car, ard, oil, wheat, cake, egg, milk);
+        Player.Frame();
+        foreach (UsableItemClass item in new UsableItemClass[] { car, ard, oil, wheat, cake }) Use(item, 0.5f);
+        Assert.True(Level1ManagerScript.mahdiyarRoomCarCatched && Level1ManagerScript.ardIsCatched && Level1ManagerScript.oilIsCatched);
+        Assert.True(SaveManagerScript.IsActivateState(7));
+        Assert.Null(Find("WheatBag"));
+
+        Use(egg, 0.1f);
+        Assert.False(GameManagerScript.inventoryManagerScript.HasItem(106));
+        Level2ManagerScript.MorghMoved();
+        Use(egg, 0.1f);
+        Assert.False(GameManagerScript.inventoryManagerScript.HasItem(105));
+        Use(milk, 4.5f);
+        Assert.Equal(CameraScript.STATE_OUT_HOME, Cam.curState);
+        Assert.Null(Find("Egg"));
+        Assert.Null(Find("Milk"));
+        foreach (int id in new[] { 101, 103, 104, 106, 107, 108 })
+            Assert.True(GameManagerScript.inventoryManagerScript.HasItem(id), "item " + id);
+    }
+
+    [Fact]
+    public void StoryPagesGoIntoTheNoteBook()
+    {
+        WokenUp();
+        NoteBookScript.AddPage(4);
+        Load("GameLevel");
+        var shahid1 = Item<ShahidStoryUsableItemScript>("Shahid1", 1);
+        var shahid2 = Item<ShahidStoryUsableItemScript>("Shahid2", 2);
+        shahid2.isShahid2 = true;
+        UsableItemClass[] items = { shahid1, shahid2, Item<FarmUsableItemScript>("Farm", 3), Item<LohTahgdirUsableItem>("Loh", 4),
+            Item<PirNeshinUsableItemScript>("PirNeshin", 5), Item<WhiteBoardUsableItemScript>("WhiteBoard", 6), Item<BadKonakUsableItemScript>("BadKonak", 7) };
+        var mehrab = Item<MehrabUsableItemScript>("Mehrab", 8);
+        Activate(items);
+        Activate(mehrab);
+        Player.Frame();
+        Assert.Null(Find("Mehrab"));
+        foreach (UsableItemClass item in items) Use(item, 0.5f);
+        for (int page = 1; page <= 8; page++) Assert.True(NoteBookScript.IsPageAdded(page), "page " + page);
+        Assert.All(items, item => Assert.False(item.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void BoxAndDeskOpenOnlyWithWhatTheyNeed()
+    {
+        WokenUp();
+        Load("GameLevel");
+        var box = Item<MahdiyarRoomBoxUsableItemScript>("Box", 2);
+        var desk = Item<HalAndKitchenDeskUsableItemScript>("Desk", 3);
+        var car = Item<MahdiyarRoomCarUsableItemScript>("Car", 1);
+        Activate(box, desk, car);
+        Player.Frame();
+        Use(car, 0.5f);
+        Player.Click(box.usableGameObjectButton.gameObject);
+        Assert.Single(Lines(3.5f));
+        Assert.False(GameManagerScript.isInPuzzle);
+        Level1ManagerScript.ardIsCatched = Level1ManagerScript.oilIsCatched = Level1ManagerScript.eggIsCatched = true;
+        Player.Click(desk.usableGameObjectButton.gameObject);
+        Assert.Single(Lines(1));
+        Assert.False(GameManagerScript.isInPuzzle);
+
+        Level1ManagerScript.mahdiyarRoomPencilCaseCatched = true;
+        Use(box, 0.5f);
+        Assert.NotNull(Find("Puzzle10Object"));
+        Assert.False(GameManagerScript.inventoryManagerScript.HasItem(101));
+        Player.Click(Find("puzzleExitButton"));
+        Player.Run(0.6f);
+        Level1ManagerScript.milkIsCatched = true;
+        Use(desk, 0.5f);
+        Assert.NotNull(Find("PuzzleCake"));
+        Assert.True(NoteBookScript.IsPageAdded(0));
+    }
+
+    [Fact]
+    public void PuzzleOpenersMotherAndCalendar()
+    {
+        WokenUp();
+        Load("GameLevel");
+        var oven = Item<HalAndKitchenFerUsableItemScript>("Oven", 1);
+        var library = Item<MahdiyarRoomLibraryUsableItem>("Library", 2);
+        var mathsBook = Item<MahdiyarRoomMathNoteBookUsableItemScript>("MathsBook", 3);
+        var maths = Item<PuzzleMathUsableItemScript>("Maths", 4);
+        var milkDevice = Item<PuzzleMilkPuzzleMilkDeviceUsableItem>("MilkDevice", 5);
+        var audioDevice = Item<PrayerRoomPuzzleAudioDeviceUsableItemScript>("AudioDevice", 6);
+        var mother = Item<HalAndKitchenMotherUsableItemScript>("Mother", -2);
+        var calendar = Item<MahdiyarRoomTaghvimUsableItemScript>("Calendar", -1);
+        calendar.bigTaghvimButton = GameScenes.MakeButton("bigTaghvimButton", GameScenes.Make("BigTaghvim", Find("Game"), active: false));
+        Activate(oven, library, mathsBook, maths, milkDevice, audioDevice, mother, calendar);
+        Player.Frame();
+        var opened = new[] { (oven, "PuzzleFer"), (library, "PuzzleLibrary"), (mathsBook, "PuzzleMath"), (maths, "PuzzleMath"),
+                             ((UsableItemClass)milkDevice, "PuzzleMilkDevice"), (audioDevice, "PuzzleAudioDevice") };
+        foreach (var (item, puzzle) in opened)
+        {
+            Use(item, 1);
+            Assert.Equal(puzzle, Find(puzzle)?.name);
+            Player.Click(Find("puzzleExitButton"));
+            Player.Run(0.6f);
+        }
+        Assert.Null(Find("MathsBook"));
+
+        Player.Click(mother.usableGameObjectButton.gameObject);
+        Assert.Equal(3, Lines(14).Count);
+        Assert.True(SaveManagerScript.IsActivateState(3));
+        Assert.True(NoteBookScript.IsPageAdded(9));
+
+        Use(calendar, 0.5f);
+        Assert.NotNull(Find("BigTaghvim"));
+        Assert.True(GameManagerScript.isInPuzzleRoom);
+        Player.Click(calendar.bigTaghvimButton.gameObject);
+        Assert.Null(Find("BigTaghvim"));
+        Assert.False(GameManagerScript.isInPuzzleRoom);
+    }
+
+    [Fact]
+    public void InventoryAddsTogglesAndClosesItself()
+    {
+        WokenUp();
+        Load("GameLevel");
+        InventoryManagerScript inventory = GameManagerScript.inventoryManagerScript;
+        Sprite car = GameScenes.Art("car"), box = GameScenes.Art("box");
+        GameManagerScript.usableItemNameText.text = "Car";
+        inventory.AddInventoryItem(new InventoryContent(101, car, "Car"));
+        Assert.True(inventory.inventoryItemSFXAudioSource.isPlaying);
+        Assert.True(inventory.audioSourceComponent.isPlaying);
+        Assert.NotNull(Find("inventoryPanel"));
+        Transform content = inventory.inventoryContentPanelRectTransform;
+        Assert.Same(car, content.GetChild(0).GetComponent<Image>().sprite);
+        Player.Frame();
+        Assert.Equal(Screen.width / 15, content.GetChild(0).GetComponent<LayoutElement>().minWidth);
+
+        inventory.ReplaceInventoryItem(101, new InventoryContent(109, box, "Box"));
+        Assert.True(inventory.HasItem(109) && !inventory.HasItem(101));
+        Assert.Same(box, content.GetChild(0).GetComponent<Image>().sprite);
+        inventory.RemoveIntentoryItem(109);
+        Player.Frame();
+        Assert.False(inventory.HasItem(109));
+        Assert.Equal(0, content.childCount);
+
+        Player.Run(4.8f);
+        Assert.NotNull(Find("inventoryPanel"));
+        Player.Run(0.3f);
+        Assert.Null(Find("inventoryPanel"));
+        Assert.Same(inventory.closeInventoryButtonSprite, inventory.backwardInventoryButton.image.sprite);
+        Player.Click(Find("backwardInventoryButton"));
+        Assert.NotNull(Find("inventoryPanel"));
+        Assert.Same(inventory.openInventoryButtonSprite, inventory.backwardInventoryButton.image.sprite);
+        Player.Click(Find("forwardInventoryButton"));
+        Assert.Null(Find("inventoryPanel"));
+
+        var toggle = GameScenes.Make<InventoryButtonScript>("InventoryButton", Find("Game"));
+        toggle.inventoryButton = GameScenes.MakeButton("inventoryButton", Find("Game"));
+        toggle.openGameObject1 = toggle.openGameObject2 = GameScenes.Make("open", Find("Game"));
+        toggle.closeGameObject = GameScenes.Make("close", Find("Game"), active: false);
+        toggle.inventoryPanelGameObject = inventory.inventoryPanelGameObject;
+        Player.Frame();
+        Player.Click(toggle.inventoryButton.gameObject);
+        Assert.NotNull(Find("close"));
+        Assert.NotNull(Find("inventoryPanel"));
+    }
+
+    [Fact]
+    public void NameTextClearsAfterASecond()
+    {
+        WokenUp();
+        Load("GameLevel");
+        GameManagerScript.inventoryManagerScript.AddInventoryItem(new InventoryContent(101, GameScenes.Art("car"), "Car"));
+        GameManagerScript.usableItemNameText.text = "Car";
+        Player.Run(0.9f);
+        Assert.Equal("Car", GameManagerScript.usableItemNameText.text);
+        Player.Run(0.2f);
+        Assert.Equal("", GameManagerScript.usableItemNameText.text);
+    }
+
+    [Fact]
+    public void DialogShowsForItsTime()
+    {
+        WokenUp();
+        Load("GameLevel");
+        GameManagerScript.dialogManagerScript.DisplayDialog("hello", 2);
+        Assert.Equal("hello", GameManagerScript.dialogManagerScript.dialogText.text);
+        Player.Run(1.9f);
+        Assert.NotNull(Find("Dialog"));
+        Player.Run(0.2f);
+        Assert.Null(Find("Dialog"));
+    }
+
+    [Fact]
+    public void HintIsAllowedAfterItsTime()
+    {
+        WokenUp();
+        Load("GameLevel");
+        Image fill = Object.FindObjectsOfType<HintButtonManagerScript>()[0].onImage;
+        Player.Run(30);
+        Assert.Null(Find("hintButton"));
+        Assert.False(HintButtonManagerScript.canHint);
+        Assert.Equal(0.5f, fill.fillAmount, 1);
+        Player.Run(31);
+        Player.Frame();
+        Assert.True(HintButtonManagerScript.canHint);
+
+        GameManagerScript.StartOrEndPuzzle10Object(true);
+        Player.Frame();
+        Assert.NotNull(Find("hintButton"));
+        Assert.False(HintButtonManagerScript.canHint);
+        Player.Run(119);
+        Assert.False(HintButtonManagerScript.canHint);
+        Player.Run(2);
+        Assert.True(HintButtonManagerScript.canHint);
+        Player.Frame();
+        Assert.True(HintButtonManagerScript.canHint);
+        Assert.Equal(1, fill.fillAmount);
+    }
+
+    [Fact]
+    public void NoteBookKeepsPagesInOrderAndTurnsThem()
+    {
+        WokenUp();
+        Load("GameLevel");
+        NoteBookScript.AddPage(3);
+        NoteBookScript.AddPage(1);
+        NoteBookScript.AddPage(3);
+        Assert.Equal(2, PlayerPrefs.GetInt("noteBookMaxNumber"));
+        Assert.NotNull(Find("noteBookGlow"));
+        Assert.True(GameManagerScript.writeAudioSource.isPlaying);
+
+        Player.Click(Find("noteBookButton"));
+        Player.Frame();
+        Assert.Null(Find("noteBookGlow"));
+        Assert.NotNull(Find("story1"));
+        Player.Click(Find("noteBookPreButton"));
+        Player.Click(Find("noteBookPreButton"));
+        Assert.NotNull(Find("story3"));
+        Assert.Null(Find("story1"));
+        Player.Click(Find("noteBookNextButton"));
+        Player.Click(Find("noteBookNextButton"));
+        Assert.NotNull(Find("story1"));
+
+        Tap(new Vector3(5, -2.5f));
+        Player.Click(Find("noteBookCatcherButton"));
+        Assert.Null(Find("NoteBook"));
+        Assert.False(GameManagerScript.isInPuzzleRoom);
+        Tap(new Vector3(5, -2.5f));
+        Player.Run(1.5f);
+        Assert.InRange(Character.position.x, 4.6f, 5f);
+    }
 }
