@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -21,8 +22,11 @@ public abstract class GameTest
         PlayerPrefs.DeleteAll();
         GameManagerScript.isInPuzzle = GameManagerScript.isInPuzzleRoom = GameManagerScript.haveLevelTarget = false;
         GameManagerScript.curItemSelected = null;
+        typeof(GameManagerScript).GetField("isInPuzzleEnding", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Level1ManagerScript.mahdiyarRoomCarCatched = Level1ManagerScript.mahdiyarRoomPencilCaseCatched = Level2ManagerScript.morghMoved = false;
         HintButtonManagerScript.curPublicUseTime = HintButtonManagerScript.curPuzzleUseTime = 0;
+        Puzzle10ObjectManager.checkForWin = true;
+        PuzzleLibraryManagerScript.shouldCatched = PuzzleMilkDeviceManagerScript.isPuzzleEnd = PuzzleAudioDeviceManagerScript.isPuzzleEnd = false;
         LoadingLevelManagerScript.curLoadWantLevelName = LoadingLevelManagerScript.lastLoadWantLevelName = string.Empty;
         GameScenes.AddAll();
     }

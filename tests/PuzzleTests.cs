@@ -1,0 +1,215 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs 23 to 34: every puzzle solved by input, with one wrong move, its state and its closing.
+public class PuzzleTests : GameTest
+{
+    static GameObject Game { get { return Find("Game"); } }
+    static GameManagerScript Manager { get { return UnityEngine.Object.FindObjectsOfType<GameManagerScript>()[0]; } }
+
+    // GameLevel woken up, with what build adds wired before the scene's first frame.
+    static void LoadGame(Action build)
+    {
+        WokenUp();
+        Player.AddScene("GameLevel", () => { GameScenes.BuildGame(); build(); });
+        Load("GameLevel");
+    }
+
+    // A puzzle's part as a scene holds it: a sprite with a box collider of that size, tagged for touch.
+    static T Part<T>(string name, GameObject parent, float x, float y, float size = 1, string tag = "TouchableGameObjectTag") where T : Component
+    {
+        GameObject go = GameScenes.Make(name, parent, x, y);
+        go.tag = tag;
+        go.AddComponent<SpriteRenderer>();
+        go.AddComponent<BoxCollider2D>().size = new Vector2(size, size);
+        return typeof(T) == typeof(Transform) ? go.GetComponent<T>() : go.AddComponent<T>();
+    }
+
+    static Camera Eye { get { return GameManagerScript.isInPuzzle ? GameManagerScript.puzzleCamera : Camera.main; } }
+
+    // Press at the first point, move through the others a frame each, hold, release.
+    static void Drag(float hold, params Vector3[] path)
+    {
+        Player.MouseDown(Eye.WorldToScreenPoint(path[0]));
+        Player.Frame();
+        foreach (Vector3 point in path.Skip(1))
+        {
+            Player.MouseMove(Eye.WorldToScreenPoint(point));
+            Player.Frame();
+        }
+        Player.Run(hold);
+        Player.MouseUp(Eye.WorldToScreenPoint(path[path.Length - 1]));
+        Player.Frame();
+    }
+
+    static void Tap(float x, float y) { Drag(0, new Vector3(x, y)); }
+
+    static Puzzle10ObjectItemScript[] TidyRoom(out Puzzle10ObjectManager manager)
+    {
+        GameObject puzzle = Manager._puzzle10ObjectGameObject;
+        manager = puzzle.AddComponent<Puzzle10ObjectManager>();
+        manager._boxGroundPolygonCollider = Part<PolygonCollider2D>("BoxGround", puzzle, 0, 99, 1, "Puzzle10ObjectBoxGroundTag");
+        manager._boxGroundPolygonCollider.points = new[] { new Vector2(-4, -2), new Vector2(4, -2), new Vector2(4, 2), new Vector2(-4, 2) };
+        manager._boxPolygonCollider = Part<PolygonCollider2D>("Box", puzzle, 6, 99, 1, "Puzzle10ObjectBoxTag");
+        var items = new[] { Part<Puzzle10ObjectItemScript>("Toy1", puzzle, -6, 103, 1, "Puzzle10ObjectItemTag"), Part<Puzzle10ObjectItemScript>("Toy2", puzzle, -3, 103, 1, "Puzzle10ObjectItemTag") };
+        foreach (var item in items)
+        {
+            GameObject go = item.gameObject;
+            Destroy(go.GetComponent<BoxCollider2D>());
+            go.AddComponent<PolygonCollider2D>();
+            item.whiteShadowSpriteRenderer = GameScenes.Make<SpriteRenderer>(go.name + "Shadow", go, go.transform.position.x, go.transform.position.y);
+        }
+        manager._puzzle10ObjectItemPolygonColliders = items.Select(i => i.GetComponent<PolygonCollider2D>()).ToArray();
+        manager.puzzle10ObjectItemScripts = items;
+        manager.mahdiyarRoomBackgroundDirtGameObject = GameScenes.Make("Dirt", Game);
+        manager.mahdiyarRoomJaNamazGameObject = GameScenes.Make("JaNamaz", Game, active: false);
+        manager.usableItemButtonGameObject = GameScenes.Make("BoxButton", Game);
+        return items;
+    }
+
+    static void Destroy(UnityEngine.Object o) { UnityEngine.Object.Destroy(o); }
+
+    [Fact]
+    public void TidyRoomPlacesToysOnTheBoxGround()
+    {
+        Puzzle10ObjectItemScript[] toys = null;
+        LoadGame(() => toys = TidyRoom(out _));
+        GameManagerScript.StartOrEndPuzzle10Object(true);
+        Player.Frame();
+        Tap(-6, 103);
+        Assert.Equal(270, toys[0].transform.rotation.eulerAngles.z, 3);
+        Drag(0, new Vector3(-6, 103), new Vector3(-6, 94.8f));
+        Assert.True(new Vector3(-6, 103) == toys[0].transform.position);
+        Drag(0, new Vector3(-6, 103), new Vector3(-2, 99));
+        Drag(0, new Vector3(-3, 103), new Vector3(-1.5f, 99));
+        Assert.Equal(Color.red, toys[1].whiteShadowSpriteRenderer.color);
+        Drag(0, new Vector3(-1.5f, 99), new Vector3(3, 98));
+        Assert.Equal(Color.green, toys[0].whiteShadowSpriteRenderer.color);
+        Assert.Equal(Color.green, toys[1].whiteShadowSpriteRenderer.color);
+        Assert.Single(Lines(0.6f));
+        Assert.True(SaveManagerScript.IsActivateState(1));
+        Assert.Null(Find("Dirt"));
+        Assert.Null(Find("BoxButton"));
+        Assert.NotNull(Find("JaNamaz"));
+        Player.Run(0.5f);
+        Assert.False(GameManagerScript.isInPuzzle);
+        Assert.False(GameManagerScript.puzzle10ObjectGameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ExitPutsTheToysBack()
+    {
+        Puzzle10ObjectItemScript[] toys = null;
+        LoadGame(() => toys = TidyRoom(out _));
+        GameManagerScript.StartOrEndPuzzle10Object(true);
+        Player.Frame();
+        Tap(-6, 103);
+        Drag(0, new Vector3(-6, 103), new Vector3(-2, 99));
+        Player.Click(Find("puzzleExitButton"));
+        Player.Run(0.6f);
+        Assert.True(new Vector3(-6, 103) == toys[0].transform.position);
+        Assert.Equal(0, toys[0].transform.rotation.eulerAngles.z, 3);
+        Assert.False(toys[0].isInCorrectPlace);
+        Assert.False(SaveManagerScript.IsActivateState(1));
+    }
+
+    [Fact]
+    public void HintSolvesTheOpenPuzzleOnceAllowed()
+    {
+        LoadGame(() => TidyRoom(out _));
+        GameManagerScript.StartOrEndPuzzle10Object(true);
+        Player.Run(60);
+        Player.Click(Find("hintButton"));
+        Player.Run(0.6f);
+        Assert.False(SaveManagerScript.IsActivateState(1));
+        Player.Run(61);
+        Player.Click(Find("hintButton"));
+        Player.Run(0.6f);
+        Assert.True(SaveManagerScript.IsActivateState(1));
+    }
+
+    [Fact]
+    public void OvenTimerBakesAtTwentyFortyAndBlinksOtherwise()
+    {
+        PuzzleFerManagerScript oven = null;
+        LoadGame(() =>
+        {
+            GameObject puzzle = Manager._puzzleFerGameObject;
+            oven = puzzle.AddComponent<PuzzleFerManagerScript>();
+            oven.puzzleFerMinutDegreeHandleScript = Part<PuzzleFerMinutDegreeHandleScript>("MinuteHand", puzzle, -3, 100);
+            oven.puzzleFerSecondDegreeHandleScript = Part<PuzzleFerSecondDegreeHandleScript>("SecondHand", puzzle, 3, 100);
+            oven.puzzleFerMinutDegreeHandleScript.secondTextMesh = GameScenes.Make<TextMesh>("MinuteText", puzzle);
+            oven.puzzleFerSecondDegreeHandleScript.secondTextMesh = GameScenes.Make<TextMesh>("SecondText", puzzle);
+            var start = Part<PuzzleFerStartButtonScript>("StartButton", puzzle, 0, 97);
+            start.puzzleFerManagerScript = oven;
+            start.audioSourceComponent = GameScenes.Sound(start.gameObject);
+            oven.startSpriteGameObject = GameScenes.Make("StartSprite", puzzle, active: false);
+            oven.cakeState1GameObject = GameScenes.Make("RawCake", puzzle);
+            oven.cakeState2GameObject = GameScenes.Make("BakedCake", puzzle, active: false);
+            oven.fireGameObject = GameScenes.Make("Fire", puzzle, active: false);
+            oven.errorSpriteGameObject = GameScenes.Make("Error", puzzle, active: false);
+        });
+        GameManagerScript.StartOrEndPuzzleFer(true);
+        Player.Frame();
+        Vector3 Dial(float x, float degrees) => new Vector3(x + 2 * Mathf.Sin(degrees * Mathf.Deg2Rad), 100 + 2 * Mathf.Cos(degrees * Mathf.Deg2Rad));
+        Drag(0, new Vector3(-3, 100), Dial(-3, 117));
+        Tap(0, 97);
+        int blinks = 0;
+        for (int i = 0; i < 72; i++, Player.Frame()) blinks += Find("Error") != null ? 1 : 0;
+        Assert.InRange(blinks, 25, 35);
+        Assert.False(SaveManagerScript.IsActivateState(6));
+
+        Drag(0, new Vector3(3, 100), Dial(3, 237));
+        Assert.Equal("20", oven.puzzleFerMinutDegreeHandleScript.secondTextMesh.text);
+        Assert.Equal("40", oven.puzzleFerSecondDegreeHandleScript.secondTextMesh.text);
+        Tap(0, 97);
+        Assert.NotNull(Find("StartSprite"));
+        Assert.NotNull(Find("Fire"));
+        Assert.True(SaveManagerScript.IsActivateState(6));
+        Assert.Equal(2, Lines(7.5f).Count);
+        Assert.True(oven.cakeState2GameObject.activeSelf);
+        Assert.False(oven.cakeState1GameObject.activeSelf);
+        Assert.False(GameManagerScript.isInPuzzle);
+    }
+
+    [Fact]
+    public void MathsPiecesSnapOneToAPlace()
+    {
+        PuzzleMathManagerScript maths = null;
+        LoadGame(() =>
+        {
+            GameObject puzzle = Manager._puzzleMathGameObject;
+            maths = puzzle.AddComponent<PuzzleMathManagerScript>();
+            maths.bestScoreGameObject = GameScenes.Make("BestScore", puzzle, active: false);
+            var places = new[] { Part<PuzzleMathNumberPlaceScript>("Place1", puzzle, -2, 101, 1, "Untagged"), Part<PuzzleMathNumberPlaceScript>("Place2", puzzle, 2, 101, 1, "Untagged") };
+            var pieces = new[] { Part<PuzzleMathNumberOrCommandScript>("Seven", puzzle, -2, 97), Part<PuzzleMathNumberOrCommandScript>("Plus", puzzle, 2, 97) };
+            for (int i = 0; i < 2; i++)
+            {
+                places[i].collider2DComponent = places[i].GetComponent<Collider2D>();
+                pieces[i].collider2DComponent = pieces[i].GetComponent<Collider2D>();
+                places[i].itemID = pieces[i].itemID = i + 1;
+                pieces[i].numberPlaces = places;
+            }
+            maths.puzzleMathNumberOrCommandScripts = pieces;
+        });
+        GameManagerScript.StartOrEndPuzzleMath(true);
+        Player.Frame();
+        PuzzleMathNumberOrCommandScript seven = maths.puzzleMathNumberOrCommandScripts[0], plus = maths.puzzleMathNumberOrCommandScripts[1];
+        Drag(0, new Vector3(2, 97), new Vector3(-2.2f, 101.3f));
+        Assert.True(new Vector3(-2, 101) == plus.transform.position);
+        Drag(0, new Vector3(-2, 97), new Vector3(-1.8f, 101.2f));
+        Assert.Null(seven.lastTouchedNumberPlaceScript);
+        Drag(0, new Vector3(-1.8f, 101.2f), new Vector3(-5, 94.5f));
+        Assert.True(new Vector3(-1.8f, 101.2f) == seven.transform.position);
+        Drag(0, new Vector3(-2, 101), new Vector3(2.2f, 100.8f));
+        Drag(0, new Vector3(-1.8f, 101.2f), new Vector3(-2.1f, 101.1f));
+        Assert.NotNull(Find("BestScore"));
+        Player.Run(1.6f);
+        Assert.True(SaveManagerScript.IsActivateState(11));
+        Player.Run(0.5f);
+        Assert.False(GameManagerScript.isInPuzzle);
+    }
+}
