@@ -212,4 +212,167 @@ public class PuzzleTests : GameTest
         Player.Run(0.5f);
         Assert.False(GameManagerScript.isInPuzzle);
     }
+
+    [Fact]
+    public void SchoolBagTakesTheBooksOnceAllArePlaced()
+    {
+        PuzzleLibraryManagerScript library = null;
+        LoadGame(() =>
+        {
+            GameObject puzzle = Manager._puzzleLibraryGameObject;
+            library = puzzle.AddComponent<PuzzleLibraryManagerScript>();
+            library._boxGroundPolygonCollider = Part<PolygonCollider2D>("LibraryGround", puzzle, 0, 99, 1, "PuzzleLibraryGroundTag");
+            library._boxGroundPolygonCollider.points = new[] { new Vector2(-4, -2), new Vector2(4, -2), new Vector2(4, 2), new Vector2(-4, 2) };
+            library._boxPolygonCollider2D = Part<PolygonCollider2D>("Forbidden", puzzle, 6, 99, 1, "PuzzleLibraryForbiddenTag");
+            library.puzzleLibraryItemScripts = Enumerable.Range(1, 3).Select(i => Part<PuzzleLibraryItemScript>("Book" + i, puzzle, 3 * i - 6, 103, 1, "PuzzleLibraryItemTag")).ToArray();
+            library._puzzleLibraryItemPolygonColliders = library.puzzleLibraryItemScripts.Select(b => b.GetComponent<BoxCollider2D>()).ToArray();
+            for (int i = 0; i < 3; i++) library.puzzleLibraryItemScripts[i].collectID = i + 1;
+            library._bagBook1ImageGameObject = GameScenes.Make("BagBook1", puzzle, active: false);
+            library._bagBook2ImageGameObject = GameScenes.Make("BagBook2", puzzle, active: false);
+            library._bagBook3ImageGameObject = GameScenes.Make("BagBook3", puzzle, active: false);
+            library.puzzleHelpText = GameScenes.Make<Text>("LibraryHelp", puzzle);
+        });
+        GameManagerScript.StartOrEndPuzzleLibrary(true);
+        Player.Frame();
+        SpriteRenderer second = library.puzzleLibraryItemScripts[1].GetComponent<SpriteRenderer>();
+        Drag(0, new Vector3(-3, 103), new Vector3(-3, 99));
+        Drag(0, new Vector3(0, 103), new Vector3(-2.5f, 99));
+        Assert.Equal(Color.red, second.color);
+        Drag(0, new Vector3(-2.2f, 99), new Vector3(6.3f, 99));
+        Assert.Equal(Color.red, second.color);
+        Drag(0, new Vector3(6, 99), new Vector3(0, 94.6f));
+        Assert.True(new Vector3(6, 99) == second.transform.position);
+        Drag(0, new Vector3(6, 99), new Vector3(0, 99));
+        Drag(0, new Vector3(3, 103), new Vector3(3, 99));
+        Assert.Equal(Color.green, second.color);
+        Player.Frame();
+        Assert.NotEqual("", library.puzzleHelpText.text);
+        foreach (float x in new[] { -3f, 0f, 3f }) Tap(x, 99);
+        Assert.NotNull(Find("BagBook3"));
+        Assert.Single(Lines(1));
+        Assert.True(SaveManagerScript.IsActivateState(8));
+        Player.Run(0.5f);
+        Assert.False(GameManagerScript.isInPuzzle);
+    }
+
+    [Fact]
+    public void MilkDevicePartsSnapIntoPlace()
+    {
+        PuzzleMilkDeviceManagerScript device = null;
+        LoadGame(() =>
+        {
+            GameObject puzzle = Manager._puzzleMilkDeviceGameObject;
+            device = puzzle.AddComponent<PuzzleMilkDeviceManagerScript>();
+            var places = new[] { Part<PuzzleMilkDeviceDevicePlaceScript>("MilkPlace1", puzzle, -2, 101, 1, "Untagged"), Part<PuzzleMilkDeviceDevicePlaceScript>("MilkPlace2", puzzle, 2, 101, 1, "Untagged") };
+            device.puzzleDeviceDeviceScripts = new[] { Part<PuzzleMilkDeviceDeviceScript>("MilkPart1", puzzle, -2, 97), Part<PuzzleMilkDeviceDeviceScript>("MilkPart2", puzzle, 2, 97) };
+            for (int i = 0; i < 2; i++)
+            {
+                PuzzleMilkDeviceDeviceScript part = device.puzzleDeviceDeviceScripts[i];
+                places[i].collider2DComponent = places[i].GetComponent<Collider2D>();
+                part.collider2DComponent = part.GetComponent<Collider2D>();
+                part.spriteRendererComponent = part.GetComponent<SpriteRenderer>();
+                places[i].itemID = part.itemID = i + 1;
+                part.devicePlaces = places;
+            }
+            device.bestScoreGameObject = GameScenes.Make("BestScore", puzzle, active: false);
+            device.bestScore2GameObject = GameScenes.Make("BestScore2", puzzle, active: false);
+            device.deActiveAfterWin = GameScenes.Make("BrokenPart", puzzle);
+            device.cowSoundAudioSource = GameScenes.Sound(puzzle, 3);
+        });
+        GameManagerScript.StartOrEndPuzzleMilkDevice(true);
+        Player.Frame();
+        Drag(0, new Vector3(2, 97), new Vector3(-1.8f, 101));
+        Drag(0, new Vector3(-2, 97), new Vector3(-2, 100.8f));
+        Assert.Null(device.puzzleDeviceDeviceScripts[0].lastTouchedDevicePlaceScript);
+        Assert.Null(Find("BestScore"));
+        Drag(0, new Vector3(-2, 101), new Vector3(2.1f, 101));
+        Drag(0, new Vector3(-2, 100.8f), new Vector3(-2, 101.1f));
+        Player.Frame();
+        Assert.NotNull(Find("BestScore"));
+        Assert.NotNull(Find("BestScore2"));
+        Assert.Null(Find("BrokenPart"));
+        Assert.True(SaveManagerScript.IsActivateState(4));
+        Assert.True(SaveManagerScript.cowAnimator.GetBool("IsCorrect"));
+        Player.Run(1.6f);
+        Assert.True(device.cowSoundAudioSource.isPlaying);
+        Player.Run(0.5f);
+        Assert.False(GameManagerScript.isInPuzzle);
+    }
+
+    [Fact]
+    public void AudioDeviceUprightAndInPlaceEndsTheGame()
+    {
+        PuzzleAudioDeviceManagerScript device = null;
+        LoadGame(() =>
+        {
+            GameObject puzzle = Manager._puzzleAudioDeviceGameObject;
+            device = puzzle.AddComponent<PuzzleAudioDeviceManagerScript>();
+            var place = Part<PuzzleAudioDeviceItemPlaceScript>("AudioPlace", puzzle, 0, 101, 1, "Untagged");
+            var part = Part<PuzzleAudioDeviceItemScript>("AudioPart", puzzle, 0, 97);
+            place.collider2DComponent = place.GetComponent<Collider2D>();
+            part.collider2DComponent = part.GetComponent<Collider2D>();
+            part.spriteRendererComponent = part.GetComponent<SpriteRenderer>();
+            place.itemID = part.itemID = 1;
+            part.devicePlaces = new[] { place };
+            device.puzzleDeviceDeviceScripts = new[] { part };
+            device.bestScoreGameObject = GameScenes.Make("BestScore", puzzle, active: false);
+        });
+        Player.AddScene("EndVideoLevel", () => GameScenes.Make("EndVideo", null));
+        GameManagerScript.StartOrEndPuzzleAudioDevice(true);
+        Player.Frame();
+        Tap(0, 97);
+        Drag(0, new Vector3(0, 97), new Vector3(0.2f, 100.9f));
+        Player.Frame();
+        Assert.Null(Find("BestScore"));
+        for (int i = 0; i < 3; i++) Tap(0, 101);
+        Assert.NotNull(Find("BestScore"));
+        Player.Run(1.6f);
+        Assert.Equal("EndVideoLevel", Scene);
+    }
+
+    [Fact]
+    public void HenMovesForTheWheatThenGivesTheEgg()
+    {
+        LoadGame(() => GameScenes.Make<Level2ManagerScript>("Level2Manager", Game)._morghGameObject = GameScenes.Make("Hen", Game, 3, -1));
+        var wheat = Item<PuzzleMorghPutWheatUsableItemScript>("PutWheat", 2);
+        wheat.wheatGameObject = GameScenes.Make("Wheat", Game, active: false);
+        wheat.movedAudioSource = GameScenes.Sound(wheat.gameObject, 5);
+        var egg = Item<PuzzleMorghPickUpEggUsableItemScript>("Egg", 3);
+        egg.spriteRendererComponent = egg.graphicGameObjectSpriteRenderer;
+        Activate(wheat, egg);
+        Player.Frame();
+        Player.Click(wheat.usableGameObjectButton.gameObject);
+        Player.Click(egg.usableGameObjectButton.gameObject);
+        Assert.Null(Find("Wheat"));
+        Assert.False(GameManagerScript.inventoryManagerScript.HasItem(106));
+
+        GameManagerScript.inventoryManagerScript.AddInventoryItem(new InventoryContent(105, GameScenes.Art("wheatBag"), ""));
+        Player.Click(wheat.usableGameObjectButton.gameObject);
+        Assert.True(wheat.movedAudioSource.isPlaying);
+        Assert.NotNull(Find("Wheat"));
+        Player.Run(1.6f);
+        Assert.Equal(6, Find("Hen").transform.position.x);
+        Assert.Null(Find("PutWheat"));
+        Player.Click(egg.usableGameObjectButton.gameObject);
+        Assert.True(GameManagerScript.inventoryManagerScript.HasItem(106));
+        Assert.False(GameManagerScript.inventoryManagerScript.HasItem(105));
+    }
+
+    [Fact]
+    public void HelpTogglersToggleOnTap()
+    {
+        LoadGame(() => { });
+        var help = Part<PuzzleHelpTogglerGameObjectScript>("Help", Game, -4, 1);
+        help.helpGameObject = GameScenes.Make("HelpImage", Game, active: false);
+        var cakeHelp = Part<PuzzleCakeHelpScript>("CakeHelp", Game, -6, 1);
+        cakeHelp.animatorComponent = cakeHelp.gameObject.AddComponent<Animator>();
+        Player.Frame();
+        Tap(-4, 1);
+        Assert.NotNull(Find("HelpImage"));
+        Tap(-4, 1);
+        Assert.Null(Find("HelpImage"));
+        cakeHelp.animatorComponent.ResetTrigger("Delete");
+        Tap(-6, 1);
+        Assert.True(cakeHelp.animatorComponent.GetBool("Delete"));
+    }
 }
