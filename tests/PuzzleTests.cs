@@ -375,4 +375,75 @@ public class PuzzleTests : GameTest
         Tap(-6, 1);
         Assert.True(cakeHelp.animatorComponent.GetBool("Delete"));
     }
+
+    static GameObject Glow(Component part) { return GameScenes.Make(part.name + "Glow", part.gameObject, active: false); }
+
+    [Fact]
+    public void BathroomWashBrushCombAndAttar()
+    {
+        PuzzleBTHFaceScript face = null;
+        PuzzleBTHToothPasteScript paste = null;
+        LoadGame(() =>
+        {
+            var level1 = UnityEngine.Object.FindObjectsOfType<Level1ManagerScript>()[0];
+            var bar = GameScenes.Make<PuzzleInnerLoadingProgressBarScript>("BathProgress", Game, 260, 4, false);
+            bar.progressImage = bar.gameObject.AddComponent<Image>();
+            level1._puzzleBTHHoleInnerLoadingScript = level1._puzzleBTHCombInnerLoadingScript = bar;
+            level1._puzzleBTHToothBrushInnerLoadingScript = level1._puzzleBTHToothBrushingInnerLoadingScript = bar;
+            level1._puzzleBTHFaceScript = face = Part<PuzzleBTHFaceScript>("Face", Game, 262, 2.5f, 2);
+            face.faceAnimator = face.gameObject.AddComponent<Animator>();
+            face.shouldSelectParticleGameObject = Glow(face);
+            Collider2D faceCollider = face.GetComponent<Collider2D>();
+            var tap = Part<PuzzleBTHTapScript>("Tap", Game, 255, 2.5f);
+            tap.shouldSelectParticleGameObject = Glow(tap);
+            tap.faceScript = face;
+            tap.washAudioSource = GameScenes.Sound(tap.gameObject);
+            var hole = face.holeScript = Part<PuzzleBTHHoleScript>("Hole", Game, 254, -3);
+            var brush = hole.toothBrushScript = Part<PuzzleBTHToothBrushScript>("Brush", Game, 256.5f, -3);
+            paste = brush.toothPasteScript = Part<PuzzleBTHToothPasteScript>("Paste", Game, 259, -3);
+            var glass = brush.glassScript = Part<PuzzleBTHGlassScript>("Glass", Game, 261.5f, -3);
+            var comb = glass.combScript = Part<PuzzleBTHCombScript>("Comb", Game, 264, -3);
+            var attar = comb.attarScript = Part<PuzzleBTHAttarScript>("Attar", Game, 266.5f, -3);
+            hole.faceCollider2D = brush.faceCollider2D = glass.faceCollider2D = comb.faceCollider2D = attar.faceCollider2D = faceCollider;
+            hole.useAudioSource = GameScenes.Sound(hole.gameObject);
+            brush.placeHintSpriteRenderer = Part<SpriteRenderer>("BrushPlace", Game, 258, -0.5f, 1, "Untagged");
+            brush.placeHintCollider2D = brush.placeHintSpriteRenderer.GetComponent<Collider2D>();
+            brush.withPasteSprite = GameScenes.Art("brushWithPaste");
+            brush.audioSourceComponent = brush.pickUpAudioSourceComponent = GameScenes.Sound(brush.gameObject);
+            paste.toothBrushScript = brush;
+            paste.toothBrushCollider2D = brush.GetComponent<Collider2D>();
+            paste.useAudioSource = GameScenes.Sound(paste.gameObject);
+            glass.waterSpriteRendererComponent = GameScenes.Make<SpriteRenderer>("Water", glass.gameObject, 261.5f, -3, false);
+            glass.waterGameObject = glass.waterSpriteRendererComponent.gameObject;
+            glass.tapCollider2D = tap.GetComponent<Collider2D>();
+            glass.fillGlassAudioSource = GameScenes.Sound(glass.gameObject);
+            comb.audioSourceComponent = GameScenes.Sound(comb.gameObject);
+            attar.useAudioSource = GameScenes.Sound(attar.gameObject, 5);
+            foreach (DraggableItemClass part in new DraggableItemClass[] { hole, brush, paste, glass, comb, attar }) part.shouldSelectParticleGameObject = Glow(part);
+        });
+        GameManagerScript.cameraScript.GoToPuzzleBTH();
+        Vector3 faceAt = new Vector3(262, 2.5f);
+        Tap(255, 2.5f);
+        Tap(262, 2.5f);
+        Drag(3.6f, new Vector3(254, -3), faceAt);
+        Assert.True(face.faceAnimator.GetBool("FaceWashed"));
+        Drag(0, new Vector3(256.5f, -3), new Vector3(250, -3));
+        Assert.False(paste.canDragAndTouch);
+        Drag(0, new Vector3(256.5f, -3), new Vector3(258, -0.5f));
+        Drag(2.1f, new Vector3(259, -3), new Vector3(258, -0.5f));
+        Assert.True(face.faceAnimator.GetBool("IsInBrushTooth"));
+        Drag(3.1f, new Vector3(258, -0.5f), faceAt);
+        Drag(1.1f, new Vector3(261.5f, -3), new Vector3(255, 2.5f));
+        Assert.NotNull(Find("Water"));
+        Drag(2.1f, new Vector3(261.5f, -3), faceAt);
+        Assert.True(face.faceAnimator.GetBool("ToothBrushed"));
+        Drag(4.1f, new Vector3(264, -3), faceAt);
+        Assert.True(new[] { "HairIsInState1", "HairIsInState2", "HairIsInState3", "IsFinal" }.All(face.faceAnimator.GetBool));
+        Drag(1.1f, new Vector3(266.5f, -3), faceAt);
+        Assert.Single(Lines(1.5f));
+        Assert.False(SaveManagerScript.IsActivateState(2));
+        Player.Run(0.6f);
+        Assert.True(SaveManagerScript.IsActivateState(2));
+        Assert.Equal(CameraScript.STATE_HAL_AND_KITCHEN, GameManagerScript.cameraScript.curState);
+    }
 }
