@@ -25,7 +25,7 @@ public class PuzzleTests : GameTest
         go.tag = tag;
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<BoxCollider2D>().size = new Vector2(size, size);
-        return typeof(T) == typeof(Transform) ? go.GetComponent<T>() : go.AddComponent<T>();
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
     }
 
     static Camera Eye { get { return GameManagerScript.isInPuzzle ? GameManagerScript.puzzleCamera : Camera.main; } }
@@ -445,5 +445,73 @@ public class PuzzleTests : GameTest
         Player.Run(0.6f);
         Assert.True(SaveManagerScript.IsActivateState(2));
         Assert.Equal(CameraScript.STATE_HAL_AND_KITCHEN, GameManagerScript.cameraScript.curState);
+    }
+
+    [Fact]
+    public void CakeMixesInOrderAndBakesTheState()
+    {
+        PuzzleCakeContainerScript bowl = null;
+        PuzzleCakeMixerScript mixer = null;
+        LoadGame(() =>
+        {
+            GameObject puzzle = Manager._puzzleCakeGameObject;
+            var level1 = UnityEngine.Object.FindObjectsOfType<Level1ManagerScript>()[0];
+            level1._puzzleCakeContainerScript = bowl = Part<PuzzleCakeContainerScript>("Bowl", puzzle, 0, 101, 2, "Untagged");
+            level1._puzzleCakeContainerCollider2D = bowl.GetComponent<Collider2D>();
+            bowl.stateGameObjects = Enumerable.Range(1, 8).Select(i => GameScenes.Make("BowlState" + i, bowl.gameObject, active: false)).ToArray();
+            var spoon = Part<PuzzleCakeSpoonScript>("Spoon", puzzle, -7, 96.5f);
+            var flour = spoon.cakeArdScript = Part<PuzzleCakeArdScript>("Flour", puzzle, -4.5f, 96.5f);
+            var sugar = flour.sugarScript = Part<PuzzleCakeSugarScript>("Sugar", puzzle, -2, 96.5f);
+            var egg = sugar.eggScript = Part<PuzzleCakeEggScript>("Egg", puzzle, 2, 96.5f);
+            var milk = egg.milkScript = Part<PuzzleCakeMilkScript>("Milk", puzzle, 4.5f, 96.5f);
+            mixer = spoon.mixerScript = Part<PuzzleCakeMixerScript>("Mixer", puzzle, 7, 96.5f);
+            milk.spoonScript = spoon;
+            spoon.containerCollider2D = spoon.GetComponent<Collider2D>();
+            spoon.oilCollider2D = Part<Collider2D>("Oil", puzzle, -6, 103, 1, "Untagged");
+            spoon.cacaoCollider2D = Part<Collider2D>("Cocoa", puzzle, 6, 103, 1, "Untagged");
+            spoon.oilInContainerSpriteRenderer = GameScenes.Make<SpriteRenderer>("SpoonOil", spoon.gameObject, -7, 96.5f, false);
+            spoon.cacaoInContainerSpriteRenderer = GameScenes.Make<SpriteRenderer>("SpoonCocoa", spoon.gameObject, -7, 96.5f, false);
+            spoon.animatorComponent = spoon.gameObject.AddComponent<Animator>();
+            flour.contentSpriteRendererComponent = GameScenes.Make<SpriteRenderer>("FlourContent", flour.gameObject, -4.5f, 96.5f);
+            milk.contentSpriteRenderer = GameScenes.Make<SpriteRenderer>("MilkContent", milk.gameObject, 4.5f, 96.5f);
+            sugar.useAudioSource = GameScenes.Sound(sugar.gameObject);
+            egg.brokenSprite = GameScenes.Art("brokenEgg");
+            mixer.useAudioSource = GameScenes.Sound(mixer.gameObject);
+            mixer.puzzleCakeLoadingProgressBar = GameScenes.Make<PuzzleInnerLoadingProgressBarScript>("CakeProgress", puzzle, 0, 104, false);
+            mixer.puzzleCakeLoadingProgressBar.progressImage = mixer.puzzleCakeLoadingProgressBar.gameObject.AddComponent<Image>();
+            puzzle.AddComponent<PuzzleCakeManagerScript>().puzleCakeAradScript = flour;
+            puzzle.AddComponent<PuzzleCakeHintManagerScript>();
+        });
+        GameManagerScript.StartOrEndPuzzleCake(true);
+        Player.Frame();
+        Vector3 bowlAt = new Vector3(0, 101);
+        Drag(0, new Vector3(-2, 96.5f), bowlAt);
+        Assert.Null(Find("BowlState3"));
+        Drag(0, new Vector3(-7, 96.5f), new Vector3(-6, 103), bowlAt);
+        Assert.NotNull(Find("BowlState1"));
+        int state = 2;
+        foreach (float x in new[] { -4.5f, -2, 2, 4.5f })
+        {
+            Drag(0, new Vector3(x, 96.5f), bowlAt);
+            Assert.NotNull(Find("BowlState" + state++));
+        }
+        Assert.Null(Find("MilkContent"));
+        Player.Run(0.2f);
+        Drag(0, new Vector3(-7, 96.5f), new Vector3(6, 103), bowlAt);
+        Assert.NotNull(Find("BowlState6"));
+        Player.MouseDown(GameManagerScript.puzzleCamera.WorldToScreenPoint(new Vector3(7, 96.5f)));
+        Player.Frame();
+        Player.MouseMove(GameManagerScript.puzzleCamera.WorldToScreenPoint(bowlAt));
+        Player.Run(1);
+        Assert.NotNull(Find("BowlState7"));
+        Assert.Equal(0.5f, mixer.puzzleCakeLoadingProgressBar.progressImage.fillAmount, 1);
+        Player.Run(1.1f);
+        Player.MouseUp(GameManagerScript.puzzleCamera.WorldToScreenPoint(bowlAt));
+        Assert.NotNull(Find("BowlState8"));
+        Assert.Null(Find("CakeProgress"));
+        Player.Run(0.5f);
+        Assert.True(SaveManagerScript.IsActivateState(5));
+        Player.Run(0.5f);
+        Assert.False(GameManagerScript.isInPuzzle);
     }
 }
