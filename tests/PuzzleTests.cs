@@ -514,4 +514,132 @@ public class PuzzleTests : GameTest
         Player.Run(0.5f);
         Assert.False(GameManagerScript.isInPuzzle);
     }
+
+    // Every SpriteRenderer and GameObject field of a script gets an object of that name under it.
+    static void Wire(Component script, bool active)
+    {
+        foreach (var field in script.GetType().GetFields())
+            if (field.FieldType == typeof(SpriteRenderer)) field.SetValue(script, GameScenes.Make<SpriteRenderer>(field.Name, script.gameObject, 0, 0, active));
+            else if (field.FieldType == typeof(GameObject)) field.SetValue(script, GameScenes.Make(field.Name, script.gameObject, 0, 0, active));
+    }
+
+    [Fact]
+    public void LoomTakesTheJobsInOrder()
+    {
+        PuzzleOloomManagerScript loom = null;
+        LoadGame(() =>
+        {
+            loom = GameScenes.Make<PuzzleOloomManagerScript>("Loom", Game, 280, 0);
+            Wire(loom, false);
+            foreach (SpriteRenderer job in new[] { loom.moalemSpriteRenderer, loom.keshavarzSpriteRenderer, loom.ghasabSpriteRenderer, loom.mohandesSpriteRenderer, loom.kargarSpriteRenderer, loom.khayatSpriteRenderer })
+            {
+                job.gameObject.SetActive(true);
+                job.color = new Color(1, 1, 1, 0);
+            }
+            loom.puzzleOloomItems = Enumerable.Range(1, 6).Select(id => Part<PuzzleOloomDraggaleItemScript>("Job" + id, loom.gameObject, 269.5f + 2.5f * id, -3)).ToArray();
+            foreach (var item in loom.puzzleOloomItems)
+            {
+                item.id = Array.IndexOf(loom.puzzleOloomItems, item) + 1;
+                item.spriteRendererComponent = item.GetComponent<SpriteRenderer>();
+                item.complateSprite = GameScenes.Art("complete");
+                item.correctTransform = GameScenes.Make(item.name + "Place", loom.gameObject, item.transform.position.x + 3, 1).transform;
+            }
+            GameScenes.Make<Level3ManagerScript>("Level3Manager", Game)._puzzleOlooomManagerScript = loom;
+        });
+        GameManagerScript.cameraScript.GoToPuzzleOloom();
+        Player.Run(1.5f);
+        Assert.Equal(1, loom.moalemSpriteRenderer.color.a, 3);
+        Drag(0, new Vector3(274.5f, -3), new Vector3(277.5f, -3));
+        Assert.True(new Vector3(274.5f, -3) == loom.puzzleOloomItems[1].transform.position);
+        for (int id = 1; id <= 6; id++)
+        {
+            float x = 269.5f + 2.5f * id;
+            Drag(0, new Vector3(x, -3), new Vector3(x + 3, -3));
+            Assert.True(new Vector3(x + 3, 1) == loom.puzzleOloomItems[id - 1].transform.position);
+            if (id == 1)
+            {
+                Player.Run(2);
+                Assert.Equal(1, loom.keshavarzSpriteRenderer.color.a, 3);
+                Assert.NotNull(Find("moalemLineGameObject"));
+            }
+        }
+        Player.Run(3.5f);
+        Assert.Equal(CameraScript.STATE_CLASS_ROOM, GameManagerScript.cameraScript.curState);
+        Assert.True(SaveManagerScript.IsActivateState(10));
+    }
+
+    static PuzzlePaintManagerScript Paint()
+    {
+        var paint = GameScenes.Make<PuzzlePaintManagerScript>("Paint", Game, 340, 0);
+        paint.colorPlateSpriteRenderers = Enumerable.Range(0, 3).Select(i => GameScenes.Make<SpriteRenderer>("Plate" + i, paint.gameObject)).ToArray();
+        paint.puzzlePaintItems = Enumerable.Range(0, 7).Select(i => Part<PuzzlePaintItemScript>("PaintPart" + i, paint.gameObject, 333 + 2 * i, 2)).ToArray();
+        foreach (var item in paint.puzzlePaintItems)
+        {
+            item.paintManager = paint;
+            item.spriteRenderer = item.GetComponent<SpriteRenderer>();
+        }
+        paint.cloudsAnimator = paint.gameObject.AddComponent<Animator>();
+        foreach (var field in typeof(PuzzlePaintManagerScript).GetFields())
+            if (field.FieldType == typeof(Sprite)) field.SetValue(paint, GameScenes.Art(field.Name));
+        paint.blueColor = new Color(0, 0, 1);
+        paint.yellowColor = new Color(1, 1, 0);
+        paint.redColor = new Color(1, 0, 0);
+        paint.greenColor = new Color(0, 1, 0);
+        paint.orangeColor = new Color(1, 0.5f, 0);
+        paint.pinkColor = new Color(1, 0.4f, 0.7f);
+        paint.blueButton = GameScenes.MakeButton("blueButton", paint.gameObject);
+        paint.redButton = GameScenes.MakeButton("redButton", paint.gameObject);
+        paint.yellowButton = GameScenes.MakeButton("yellowButton", paint.gameObject);
+        return paint;
+    }
+
+    static void PaintWith(string buttons, params int[] parts)
+    {
+        foreach (string button in buttons.Split(' ')) Player.Click(Find(button + "Button"));
+        foreach (int part in parts) Tap(333 + 2 * part, 2);
+    }
+
+    [Fact]
+    public void PaintMixesColoursAndOpensTheSun()
+    {
+        PuzzlePaintManagerScript paint = null;
+        LoadGame(() => paint = Paint());
+        GameManagerScript.cameraScript.GoToPuzzlePaint();
+        Player.Frame();
+        PaintWith("blue blue", 0, 4);
+        PaintWith("blue yellow", 1, 2);
+        PaintWith("yellow red", 3);
+        PaintWith("blue red", 5);
+        Assert.Equal(paint.pinkColor, paint.puzzlePaintItems[5].spriteRenderer.color);
+        PaintWith("red red", 5);
+        Assert.False(paint.cloudsAnimator.GetBool("Open"));
+        PaintWith("yellow yellow", 6);
+        Assert.Equal(paint.orangeColor, paint.puzzlePaintItems[3].spriteRenderer.color);
+        Assert.Equal(paint.greenColor, paint.puzzlePaintItems[2].spriteRenderer.color);
+        Assert.True(paint.cloudsAnimator.GetBool("Open"));
+        Player.Run(1.9f);
+        Assert.False(SaveManagerScript.IsActivateState(12));
+        Player.Run(1.8f);
+        Assert.True(SaveManagerScript.IsActivateState(12));
+        Assert.Equal(CameraScript.STATE_SCHOOL, GameManagerScript.cameraScript.curState);
+    }
+
+    [Fact]
+    public void SunItemFreesTheSunAndFadesTheCovers()
+    {
+        PuzzlePaintManagerScript paint = null;
+        LoadGame(() => paint = Paint());
+        var sun = Item<PuzzlePaintSunUsableItemScript>("Sun", 2);
+        sun.puzzlePaintManager = paint;
+        sun.cloudsAnimator = paint.cloudsAnimator;
+        sun.covers = new[] { GameScenes.Make<SpriteRenderer>("Cover1", Game), GameScenes.Make<SpriteRenderer>("Cover2", Game) };
+        Activate(sun);
+        Player.Frame();
+        Player.Click(sun.usableGameObjectButton.gameObject);
+        Assert.True(paint.sunIsFree);
+        Assert.True(paint.cloudsAnimator.GetBool("Open"));
+        Assert.Null(Find("SunButton"));
+        Player.Run(1.2f);
+        Assert.True(sun.covers.All(c => c.color.a <= 0));
+    }
 }
