@@ -81,8 +81,6 @@ namespace UnityEngine
         internal bool active = true;
         internal bool keptOnLoad;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;

@@ -77,7 +77,7 @@ namespace UnityEngine
         static void Send<T>(GameObject target, Action<T, PointerEventData> send)
         {
             if (!target.activeInHierarchy) return;
-            var data = new PointerEventData { position = Input.mousePosition };
+            var data = new PointerEventData();
             foreach (T handler in target.GetComponents<T>())
                 if ((handler as Behaviour).isActiveAndEnabled) Guard(() => send(handler, data));
         }

@@ -37,7 +37,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         internal PointerEventData() { }
-        public Vector2 position { get; set; }
     }
 }
 

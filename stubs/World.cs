@@ -78,16 +78,14 @@ namespace UnityEngine
 
     public sealed class Texture2D : Texture
     {
-        Texture source;
-
         public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
         }
 
-        // Reads from RenderTexture.active; with nothing rendered the picture is blank.
-        public void ReadPixels(Rect source, int destX, int destY) { this.source = RenderTexture.active; }
+        // Would read from RenderTexture.active: nothing is rendered, so the picture stays blank.
+        public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
     }
 
