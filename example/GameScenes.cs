@@ -167,15 +167,13 @@ public static class GameScenes
         game._puzzleCanvasGameObject = Make("PuzzleCanvas", root, active: false);
         game._puzzleExitButton = MakeButton("puzzleExitButton", root, false);
         game._puzzleLibraryBagGameObject = Make("PuzzleLibraryBag", root, active: false);
-        foreach (string puzzle in new[] { "Puzzle10Object", "PuzzleCake", "PuzzleFer", "PuzzleMath", "PuzzleLibrary", "PuzzleMilkDevice", "PuzzleAudioDevice" })
-            Make(puzzle, puzzleCamera, 0, 100, false);
-        game._puzzle10ObjectGameObject = puzzleCamera.transform.GetChild(1).gameObject;
-        game._puzzleCakeGameObject = puzzleCamera.transform.GetChild(2).gameObject;
-        game._puzzleFerGameObject = puzzleCamera.transform.GetChild(3).gameObject;
-        game._puzzleMathGameObject = puzzleCamera.transform.GetChild(4).gameObject;
-        game._puzzleLibraryGameObject = puzzleCamera.transform.GetChild(5).gameObject;
-        game._puzzleMilkDeviceGameObject = puzzleCamera.transform.GetChild(6).gameObject;
-        game._puzzleAudioDeviceGameObject = puzzleCamera.transform.GetChild(7).gameObject;
+        game._puzzle10ObjectGameObject = Make("Puzzle10Object", puzzleCamera, 0, 100, false);
+        game._puzzleCakeGameObject = Make("PuzzleCake", puzzleCamera, 0, 100, false);
+        game._puzzleFerGameObject = Make("PuzzleFer", puzzleCamera, 0, 100, false);
+        game._puzzleMathGameObject = Make("PuzzleMath", puzzleCamera, 0, 100, false);
+        game._puzzleLibraryGameObject = Make("PuzzleLibrary", puzzleCamera, 0, 100, false);
+        game._puzzleMilkDeviceGameObject = Make("PuzzleMilkDevice", puzzleCamera, 0, 100, false);
+        game._puzzleAudioDeviceGameObject = Make("PuzzleAudioDevice", puzzleCamera, 0, 100, false);
 
         game._characterScript = characterScript;
         game._cameraScript = cameraScript;

@@ -138,8 +138,7 @@ namespace UnityEngine
                 }
             } while (startedAny);
 
-            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
-                if (b.started && b.isActiveAndEnabled) Call(b, "Update");
+            CallStarted("Update");
 
             foreach (Coroutine c in coroutines.Where(Ready).ToList()) Step(c);
 
@@ -169,8 +168,13 @@ namespace UnityEngine
         static void Gui(Event e)
         {
             Event.current = e;
+            CallStarted("OnGUI");
+        }
+
+        static void CallStarted(string message)
+        {
             foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
-                if (b.started && b.isActiveAndEnabled) Call(b, "OnGUI");
+                if (b.started && b.isActiveAndEnabled) Call(b, message);
         }
 
         internal static void DestroyNow(Object o)
