@@ -321,6 +321,18 @@ public class WorldTests : GameTest
         Player.Click(loomBack.button.gameObject);
         Player.Run(3.5f);
         Assert.Equal(CameraScript.STATE_CLASS_ROOM, Cam.curState);
+
+        var classWay = Item<ClassRoomUsableItemScript>("ClassRoomWay", 222, -1.67f);
+        var classDoor = Item<ClassRoomDoorUsableItemScript>("ClassRoomDoor", 240);
+        Activate(classWay, classDoor);
+        Player.Frame();
+        for (int i = 0; i < 2; i++)
+        {
+            Use(classDoor, 3.5f);
+            Assert.Equal(CameraScript.STATE_SCHOOL, Cam.curState);
+            Use(classWay, 5);
+            Assert.Equal(CameraScript.STATE_CLASS_ROOM, Cam.curState);
+        }
     }
 
     static void Use(UsableItemClass item, float seconds)

@@ -14,6 +14,7 @@ public class ClassRoomDoorUsableItemScript : UsableItemClass
 
             GameManagerScript.cameraScript.FadeOutIn( () =>
             {
+                wasWorked = false;
                 GameManagerScript.cameraScript.GoToSchool();
             } );
         }

@@ -21,6 +21,7 @@ public class ClassRoomUsableItemScript : UsableItemClass
 
             GameManagerScript.cameraScript.FadeOutIn( () =>
             {
+                wasWorked = false;
                 GameManagerScript.cameraScript.GoToClassRoom();
             } );
         }
