@@ -573,9 +573,9 @@ public class WorldTests : GameTest
     {
         WokenUp();
         Load("GameLevel");
-        NoteBookScript.AddPage(3);
-        NoteBookScript.AddPage(1);
-        NoteBookScript.AddPage(3);
+        NoteBookScript.AddPage(6);
+        NoteBookScript.AddPage(4);
+        NoteBookScript.AddPage(6);
         Assert.Equal(2, PlayerPrefs.GetInt("noteBookMaxNumber"));
         Assert.NotNull(Find("noteBookGlow"));
         Assert.True(GameManagerScript.writeAudioSource.isPlaying);
@@ -583,14 +583,14 @@ public class WorldTests : GameTest
         Player.Click(Find("noteBookButton"));
         Player.Frame();
         Assert.Null(Find("noteBookGlow"));
-        Assert.NotNull(Find("story1"));
+        Assert.NotNull(Find("story4"));
         Player.Click(Find("noteBookPreButton"));
         Player.Click(Find("noteBookPreButton"));
-        Assert.NotNull(Find("story3"));
-        Assert.Null(Find("story1"));
+        Assert.NotNull(Find("story6"));
+        Assert.Null(Find("story4"));
         Player.Click(Find("noteBookNextButton"));
         Player.Click(Find("noteBookNextButton"));
-        Assert.NotNull(Find("story1"));
+        Assert.NotNull(Find("story4"));
 
         Tap(new Vector3(5, -2.5f));
         Player.Click(Find("noteBookCatcherButton"));

@@ -16,7 +16,7 @@ public class NoteBookScript : MonoBehaviour
 
     void Start()
     {
-        if( !IsPageAdded( PlayerPrefs.GetInt( NOTE_BOOK_LAST_PAGE_VLNAME, 0 ) ) )
+        if( PlayerPrefs.GetInt( NOTE_BOOK_LAST_PAGE_VLNAME, 0 ) >= PlayerPrefs.GetInt( NOTE_BOOK_MAX_PAGE_NUMBER_VLNAME, 0 ) )
         {
             PlayerPrefs.SetInt( NOTE_BOOK_LAST_PAGE_VLNAME, 0 );
         }
