@@ -161,7 +161,7 @@ public static class GameScenes
         puzzleCamera.transform.position = new Vector3(0, 100, -10);
         game._puzzleCamera = puzzleCamera.AddComponent<Camera>();
         game._puzzleCameraAnimator = puzzleCamera.AddComponent<Animator>();
-        var outBound = Make<BoxCollider2D>("PuzzleOutBound", puzzleCamera, 0, 94);
+        var outBound = Make<BoxCollider2D>("PuzzleOutBound", root, 0, 94);
         outBound.size = new Vector2(40, 2);
         game._puzzleCameraOutBoundCollider2D = outBound;
         game._puzzleCanvasGameObject = Make("PuzzleCanvas", root, active: false);

@@ -114,6 +114,10 @@ public class PuzzleTests : GameTest
         Assert.Equal(0, toys[0].transform.rotation.eulerAngles.z, 3);
         Assert.False(toys[0].isInCorrectPlace);
         Assert.False(SaveManagerScript.IsActivateState(1));
+        GameManagerScript.StartOrEndPuzzle10Object(true);
+        Player.Frame();
+        Drag(0, new Vector3(-6, 103), new Vector3(-6, 94.8f));
+        Assert.True(new Vector3(-6, 103) == toys[0].transform.position);
     }
 
     [Fact]
