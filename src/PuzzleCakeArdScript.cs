@@ -53,5 +53,6 @@ public class PuzzleCakeArdScript : DraggableItemClass
     public void Reset()
     {
         contentSpriteRendererComponent.gameObject.SetActive(true);
+        canDragAndTouch = false;
     }
 }

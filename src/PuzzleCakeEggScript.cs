@@ -50,5 +50,6 @@ public class PuzzleCakeEggScript : DraggableItemClass
     public void Reset()
     {
         spriteRendererComponent.sprite = firstEggSprite;
+        canDragAndTouch = false;
     }
 }

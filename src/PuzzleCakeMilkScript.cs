@@ -52,5 +52,6 @@ public class PuzzleCakeMilkScript : DraggableItemClass
     public void Reset()
     {
         contentSpriteRenderer.gameObject.SetActive(true);
+        canDragAndTouch = false;
     }
 }

@@ -46,6 +46,6 @@ public class PuzzleCakeSugarScript : DraggableItemClass
 
     public void Reset()
     {
-
+        canDragAndTouch = false;
     }
 }

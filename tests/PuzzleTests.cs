@@ -489,6 +489,12 @@ public class PuzzleTests : GameTest
         GameManagerScript.StartOrEndPuzzleCake(true);
         Player.Frame();
         Vector3 bowlAt = new Vector3(0, 101);
+        Drag(0, new Vector3(-7, 96.5f), new Vector3(-6, 103), bowlAt);
+        Drag(0, new Vector3(-4.5f, 96.5f), bowlAt);
+        Player.Click(Find("puzzleExitButton"));
+        Player.Run(0.6f);
+        GameManagerScript.StartOrEndPuzzleCake(true);
+        Player.Frame();
         Drag(0, new Vector3(-2, 96.5f), bowlAt);
         Assert.Null(Find("BowlState3"));
         Drag(0, new Vector3(-7, 96.5f), new Vector3(-6, 103), bowlAt);
