@@ -97,6 +97,14 @@ public class PuzzleTests : GameTest
         Player.Run(0.5f);
         Assert.False(GameManagerScript.isInPuzzle);
         Assert.False(GameManagerScript.puzzle10ObjectGameObject.activeSelf);
+
+        // A new game in the same session: the toys move again.
+        PlayerPrefs.DeleteAll();
+        LoadGame(() => toys = TidyRoom(out _));
+        GameManagerScript.StartOrEndPuzzle10Object(true);
+        Player.Frame();
+        Drag(0, new Vector3(-6, 103), new Vector3(-2, 99));
+        Assert.True(new Vector3(-2, 99) == toys[0].transform.position);
     }
 
     [Fact]

@@ -22,6 +22,7 @@ public class Puzzle10ObjectManager : MonoBehaviour {
 
     void Start () {
         lastSortingID = 5;
+        checkForWin = true;
         puzzle10ObjectItemPolygonColliders=new PolygonCollider2D[_puzzle10ObjectItemPolygonColliders.Length];
         boxGroundPolygonCollider = _boxGroundPolygonCollider;
         boxPolygonCollider = _boxPolygonCollider;
