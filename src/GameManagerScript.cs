@@ -76,6 +76,7 @@ public class GameManagerScript : MonoBehaviour {
 
     private void Start() {
         instance = this;
+        isInPuzzle = isInPuzzleEnding = false;
         puzzleCameraOutBoundCollider2D = _puzzleCameraOutBoundCollider2D;
         writeAudioSource = _writeAudioSource;
         characterScript = _characterScript;

@@ -340,6 +340,15 @@ public class PuzzleTests : GameTest
         Assert.NotNull(Find("BestScore"));
         Player.Run(1.6f);
         Assert.Equal("EndVideoLevel", Scene);
+
+        // Played again in the same session, the puzzle waits to be solved.
+        Load("GameLevel");
+        Assert.False(GameManagerScript.isInPuzzle);
+        GameManagerScript.StartOrEndPuzzleAudioDevice(true);
+        Player.Run(1.6f);
+        Assert.Equal("GameLevel", Scene);
+        Tap(0, 97);
+        Assert.Equal(90, device.puzzleDeviceDeviceScripts[0].transform.rotation.eulerAngles.z, 3);
     }
 
     [Fact]

@@ -9,6 +9,7 @@ public class PuzzleAudioDeviceManagerScript : MonoBehaviour
     private float closePuzzleDelay = 1.5f;
     void Start()
     {
+        isPuzzleEnd = false;
         GameManagerScript.hintButton.onClick.AddListener(delegate
         {
             if (gameObject.activeSelf && HintButtonManagerScript.canHint)
