@@ -267,30 +267,33 @@ public class PuzzleTests : GameTest
         Assert.False(GameManagerScript.isInPuzzle);
     }
 
+    static PuzzleMilkDeviceManagerScript MilkDevice()
+    {
+        GameObject puzzle = Manager._puzzleMilkDeviceGameObject;
+        var device = puzzle.AddComponent<PuzzleMilkDeviceManagerScript>();
+        var places = new[] { Part<PuzzleMilkDeviceDevicePlaceScript>("MilkPlace1", puzzle, -2, 101, 1, "Untagged"), Part<PuzzleMilkDeviceDevicePlaceScript>("MilkPlace2", puzzle, 2, 101, 1, "Untagged") };
+        device.puzzleDeviceDeviceScripts = new[] { Part<PuzzleMilkDeviceDeviceScript>("MilkPart1", puzzle, -2, 97), Part<PuzzleMilkDeviceDeviceScript>("MilkPart2", puzzle, 2, 97) };
+        for (int i = 0; i < 2; i++)
+        {
+            PuzzleMilkDeviceDeviceScript part = device.puzzleDeviceDeviceScripts[i];
+            places[i].collider2DComponent = places[i].GetComponent<Collider2D>();
+            part.collider2DComponent = part.GetComponent<Collider2D>();
+            part.spriteRendererComponent = part.GetComponent<SpriteRenderer>();
+            places[i].itemID = part.itemID = i + 1;
+            part.devicePlaces = places;
+        }
+        device.bestScoreGameObject = GameScenes.Make("BestScore", puzzle, active: false);
+        device.bestScore2GameObject = GameScenes.Make("BestScore2", puzzle, active: false);
+        device.deActiveAfterWin = GameScenes.Make("BrokenPart", puzzle);
+        device.cowSoundAudioSource = GameScenes.Sound(puzzle, 3);
+        return device;
+    }
+
     [Fact]
     public void MilkDevicePartsSnapIntoPlace()
     {
         PuzzleMilkDeviceManagerScript device = null;
-        LoadGame(() =>
-        {
-            GameObject puzzle = Manager._puzzleMilkDeviceGameObject;
-            device = puzzle.AddComponent<PuzzleMilkDeviceManagerScript>();
-            var places = new[] { Part<PuzzleMilkDeviceDevicePlaceScript>("MilkPlace1", puzzle, -2, 101, 1, "Untagged"), Part<PuzzleMilkDeviceDevicePlaceScript>("MilkPlace2", puzzle, 2, 101, 1, "Untagged") };
-            device.puzzleDeviceDeviceScripts = new[] { Part<PuzzleMilkDeviceDeviceScript>("MilkPart1", puzzle, -2, 97), Part<PuzzleMilkDeviceDeviceScript>("MilkPart2", puzzle, 2, 97) };
-            for (int i = 0; i < 2; i++)
-            {
-                PuzzleMilkDeviceDeviceScript part = device.puzzleDeviceDeviceScripts[i];
-                places[i].collider2DComponent = places[i].GetComponent<Collider2D>();
-                part.collider2DComponent = part.GetComponent<Collider2D>();
-                part.spriteRendererComponent = part.GetComponent<SpriteRenderer>();
-                places[i].itemID = part.itemID = i + 1;
-                part.devicePlaces = places;
-            }
-            device.bestScoreGameObject = GameScenes.Make("BestScore", puzzle, active: false);
-            device.bestScore2GameObject = GameScenes.Make("BestScore2", puzzle, active: false);
-            device.deActiveAfterWin = GameScenes.Make("BrokenPart", puzzle);
-            device.cowSoundAudioSource = GameScenes.Sound(puzzle, 3);
-        });
+        LoadGame(() => device = MilkDevice());
         GameManagerScript.StartOrEndPuzzleMilkDevice(true);
         Player.Frame();
         Drag(0, new Vector3(2, 97), new Vector3(-1.8f, 101));
@@ -309,12 +312,23 @@ public class PuzzleTests : GameTest
         Assert.True(device.cowSoundAudioSource.isPlaying);
         Player.Run(0.5f);
         Assert.False(GameManagerScript.isInPuzzle);
+
+        // A new game in the same session: solved again, the device is mended again.
+        PlayerPrefs.DeleteAll();
+        LoadGame(() => device = MilkDevice());
+        GameManagerScript.StartOrEndPuzzleMilkDevice(true);
+        Player.Frame();
+        Drag(0, new Vector3(-2, 97), new Vector3(-2, 101));
+        Drag(0, new Vector3(2, 97), new Vector3(2, 101));
+        Player.Frame();
+        Assert.True(SaveManagerScript.IsActivateState(4));
     }
 
     [Fact]
     public void AudioDeviceUprightAndInPlaceEndsTheGame()
     {
         PuzzleAudioDeviceManagerScript device = null;
+        PuzzleMilkDeviceManagerScript milk = null;
         LoadGame(() =>
         {
             GameObject puzzle = Manager._puzzleAudioDeviceGameObject;
@@ -328,6 +342,7 @@ public class PuzzleTests : GameTest
             part.devicePlaces = new[] { place };
             device.puzzleDeviceDeviceScripts = new[] { part };
             device.bestScoreGameObject = GameScenes.Make("BestScore", puzzle, active: false);
+            milk = MilkDevice();
         });
         Player.AddScene("EndVideoLevel", () => GameScenes.Make("EndVideo", null));
         GameManagerScript.StartOrEndPuzzleAudioDevice(true);
@@ -341,9 +356,15 @@ public class PuzzleTests : GameTest
         Player.Run(1.6f);
         Assert.Equal("EndVideoLevel", Scene);
 
-        // Played again in the same session, the puzzle waits to be solved.
+        // Played again in the same session: the milk device takes its parts and this puzzle waits to be solved.
         Load("GameLevel");
         Assert.False(GameManagerScript.isInPuzzle);
+        GameManagerScript.StartOrEndPuzzleMilkDevice(true);
+        Player.Frame();
+        Drag(0, new Vector3(-2, 97), new Vector3(-2, 101));
+        Assert.NotNull(milk.puzzleDeviceDeviceScripts[0].lastTouchedDevicePlaceScript);
+        Player.Click(Find("puzzleExitButton"));
+        Player.Run(0.6f);
         GameManagerScript.StartOrEndPuzzleAudioDevice(true);
         Player.Run(1.6f);
         Assert.Equal("GameLevel", Scene);

@@ -20,7 +20,7 @@ public class PuzzleMilkDeviceDeviceScript : DraggableClass {
   }
   protected override void OnTouch(int state) {
     base.OnTouch(state);
-    if (PuzzleAudioDeviceManagerScript.isPuzzleEnd) {
+    if (PuzzleMilkDeviceManagerScript.isPuzzleEnd) {
       return;
     }
     PuzzleMilkDeviceDevicePlaceScript touchedPlace = null;

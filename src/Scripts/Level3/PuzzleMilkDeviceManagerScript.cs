@@ -18,6 +18,7 @@ public class PuzzleMilkDeviceManagerScript : MonoBehaviour {
 
 	void Start()
 	{
+		isPuzzleEnd = false;
 		itemFirstPostions = new Vector3[puzzleDeviceDeviceScripts.Length];
 		for(int i = 0; i<puzzleDeviceDeviceScripts.Length; i++)
 			itemFirstPostions[i] = puzzleDeviceDeviceScripts[i].transform.position;
