@@ -265,6 +265,17 @@ public class PuzzleTests : GameTest
         Assert.True(SaveManagerScript.IsActivateState(8));
         Player.Run(0.5f);
         Assert.False(GameManagerScript.isInPuzzle);
+
+        // A new game in the same session: the books are placed again, then wait to be put in the bag.
+        PlayerPrefs.DeleteAll();
+        WokenUp();
+        Load("GameLevel");
+        GameManagerScript.StartOrEndPuzzleLibrary(true);
+        Player.Frame();
+        foreach (float x in new[] { -3f, 0f, 3f }) Drag(0, new Vector3(x, 103), new Vector3(x, 99));
+        Assert.True(new Vector3(3, 99) == library.puzzleLibraryItemScripts[2].transform.position);
+        Player.Run(1);
+        Assert.False(SaveManagerScript.IsActivateState(8));
     }
 
     static PuzzleMilkDeviceManagerScript MilkDevice()

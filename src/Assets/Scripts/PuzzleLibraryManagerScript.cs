@@ -35,6 +35,7 @@ public class PuzzleLibraryManagerScript : MonoBehaviour {
 
   private void Start() {
     lastSortingID = 5;
+    shouldCatched = book1Collected = book2Collected = book3Collected = false;
     puzzleLibraryItemBox2DColliders = new BoxCollider2D[_puzzleLibraryItemPolygonColliders.Length];
     firstPositions = new Vector3[_puzzleLibraryItemPolygonColliders.Length];
     boxGroundPolygonCollider = _boxGroundPolygonCollider;
