@@ -409,6 +409,16 @@ public class PuzzleTests : GameTest
         Player.Click(egg.usableGameObjectButton.gameObject);
         Assert.True(GameManagerScript.inventoryManagerScript.HasItem(106));
         Assert.False(GameManagerScript.inventoryManagerScript.HasItem(105));
+
+        // A new game in the same session: the egg waits for the hen again.
+        WokenUp();
+        Load("GameLevel");
+        egg = Item<PuzzleMorghPickUpEggUsableItemScript>("Egg", 3);
+        egg.spriteRendererComponent = egg.graphicGameObjectSpriteRenderer;
+        Activate(egg);
+        Player.Frame();
+        Player.Click(egg.usableGameObjectButton.gameObject);
+        Assert.False(GameManagerScript.inventoryManagerScript.HasItem(106));
     }
 
     [Fact]

@@ -426,6 +426,16 @@ public class WorldTests : GameTest
         Use(desk, 0.5f);
         Assert.NotNull(Find("PuzzleCake"));
         Assert.True(NoteBookScript.IsPageAdded(0));
+
+        // A new game in the same session: the box wants the car and the pencil case again.
+        WokenUp();
+        Load("GameLevel");
+        box = Item<MahdiyarRoomBoxUsableItemScript>("Box", 2);
+        Activate(box);
+        Player.Frame();
+        Player.Click(box.usableGameObjectButton.gameObject);
+        Assert.Single(Lines(3.5f));
+        Assert.False(GameManagerScript.isInPuzzle);
     }
 
     [Fact]

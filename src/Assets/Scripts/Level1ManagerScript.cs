@@ -77,6 +77,8 @@ public class Level1ManagerScript : MonoBehaviour
         oilIsCatched = false;
         eggIsCatched = false;
         milkIsCatched = false;
+        mahdiyarRoomCarCatched = false;
+        mahdiyarRoomPencilCaseCatched = false;
 
 
         puzzleCakeContainerCollider2D = _puzzleCakeContainerCollider2D;

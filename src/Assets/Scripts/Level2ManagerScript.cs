@@ -11,6 +11,7 @@ public class Level2ManagerScript : MonoBehaviour
 
     void Start(){
         morghGameObject = _morghGameObject;
+        morghMoved = false;
     }
 
     void Update(){
