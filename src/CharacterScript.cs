@@ -121,7 +121,7 @@ public class CharacterScript : MonoBehaviour {
 
             for (int i = 0; i < forbiddenToBeCollider2DList.Count; i++) {
                 if (collider2DComponnent.IsTouching(forbiddenToBeCollider2DList[i])) {
-                    bool isLeftOfObject = transform.position.x > forbiddenToBeCollider2DList[i].transform.position.x;
+                    bool isLeftOfObject = transform.position.x < forbiddenToBeCollider2DList[i].transform.position.x;
 
                     transform.position = new Vector3(lastPosition.x + (isLeftOfObject ? -0.001f : 0.001f),
                                                      transform.position.y, transform.position.z);

@@ -72,6 +72,9 @@ public class WorldTests : GameTest
         Tap(new Vector3(6, -2.5f));
         Player.Run(1.5f);
         Assert.InRange(Character.position.x, 1.5f, 2f);
+        for (int i = 0; i < 100; i++) Tap(new Vector3(6, -2.5f));
+        Player.Run(5);
+        Assert.InRange(Character.position.x, 1.5f, 2f);
 
         Cam.GoToPuzzleBTH();
         float x = Character.position.x;
