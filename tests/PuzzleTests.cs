@@ -212,6 +212,9 @@ public class PuzzleTests : GameTest
         PuzzleMathNumberOrCommandScript seven = maths.puzzleMathNumberOrCommandScripts[0], plus = maths.puzzleMathNumberOrCommandScripts[1];
         Drag(0, new Vector3(2, 97), new Vector3(-2.2f, 101.3f));
         Assert.True(new Vector3(-2, 101) == plus.transform.position);
+        Drag(0, new Vector3(-2, 101), new Vector3(-5, 94.5f));
+        Assert.True(new Vector3(-2, 101) == plus.transform.position);
+        Assert.NotNull(plus.lastTouchedNumberPlaceScript);
         Drag(0, new Vector3(-2, 97), new Vector3(-1.8f, 101.2f));
         Assert.Null(seven.lastTouchedNumberPlaceScript);
         Drag(0, new Vector3(-1.8f, 101.2f), new Vector3(-5, 94.5f));
@@ -308,6 +311,8 @@ public class PuzzleTests : GameTest
         GameManagerScript.StartOrEndPuzzleMilkDevice(true);
         Player.Frame();
         Drag(0, new Vector3(2, 97), new Vector3(-1.8f, 101));
+        Drag(0, new Vector3(-2, 101), new Vector3(-5, 94.5f));
+        Assert.NotNull(device.puzzleDeviceDeviceScripts[1].lastTouchedDevicePlaceScript);
         Drag(0, new Vector3(-2, 97), new Vector3(-2, 100.8f));
         Assert.Null(device.puzzleDeviceDeviceScripts[0].lastTouchedDevicePlaceScript);
         Assert.Null(Find("BestScore"));
@@ -360,6 +365,8 @@ public class PuzzleTests : GameTest
         Player.Frame();
         Tap(0, 97);
         Drag(0, new Vector3(0, 97), new Vector3(0.2f, 100.9f));
+        Drag(0, new Vector3(0, 101), new Vector3(0, 94.5f));
+        Assert.NotNull(device.puzzleDeviceDeviceScripts[0].lastTouchedDevicePlaceScript);
         Player.Frame();
         Assert.Null(Find("BestScore"));
         for (int i = 0; i < 3; i++) Tap(0, 101);

@@ -44,7 +44,7 @@ public class PuzzleMathNumberOrCommandScript : DraggableClass{
           isPlaced = true;
         }
       }
-      if (!isPlaced && lastTouchedNumberPlaceScript != null) {
+      if (!isPlaced && lastTouchedNumberPlaceScript != null && !collider2DComponent.IsTouching(GameManagerScript.puzzleCameraOutBoundCollider2D)) {
         lastTouchedNumberPlaceScript.isEmpty = true;
         lastTouchedNumberPlaceScript = null;
       }

@@ -50,7 +50,7 @@ public class PuzzleMilkDeviceDeviceScript : DraggableClass {
           isPlaced = true;
         }
       }
-      if (!isPlaced && lastTouchedDevicePlaceScript != null) {
+      if (!isPlaced && lastTouchedDevicePlaceScript != null && !collider2DComponent.IsTouching(GameManagerScript.puzzleCameraOutBoundCollider2D)) {
         lastTouchedDevicePlaceScript.isEmpty = true;
         lastTouchedDevicePlaceScript = null;
       }

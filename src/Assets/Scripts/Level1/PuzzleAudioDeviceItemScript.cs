@@ -47,7 +47,7 @@ public class PuzzleAudioDeviceItemScript : DraggableClass {
                 itemPlaceScrip.isEmpty = false;
                 lastTouchedDevicePlaceScript=itemPlaceScrip;
             } else {
-                if (lastTouchedDevicePlaceScript != null) {
+                if (lastTouchedDevicePlaceScript != null && !collider2DComponent.IsTouching(GameManagerScript.puzzleCameraOutBoundCollider2D)) {
                     lastTouchedDevicePlaceScript.isEmpty = true;
                     lastTouchedDevicePlaceScript = null;
                 }
