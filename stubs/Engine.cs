@@ -197,6 +197,7 @@ namespace UnityEngine
                 c.gameObject.components.Remove(c);
                 Forget(c);
             }
+            else o.destroyed = true;
         }
 
         static void Forget(Component c)

@@ -172,5 +172,6 @@ public class OtherTests : GameTest
         Assert.Null(RenderTexture.active);
         Player.Frame();
         Assert.NotSame(first, mesh.material.mainTexture);
+        Assert.True(first == null);
     }
 }

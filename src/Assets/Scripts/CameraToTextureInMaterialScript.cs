@@ -22,6 +22,7 @@ public class CameraToTextureInMaterialScript : MonoBehaviour {
 	IEnumerator CaptureAndSetTextureIEnumerator() {
 		lastRenderTexture = RenderTexture.active;
 		targetCamera.Render();
+		Destroy(texture2D);
 		texture2D = new Texture2D(targetCamera.pixelWidth, targetCamera.pixelHeight);
 		RenderTexture.active = targetCamera.targetTexture;
 		texture2D.ReadPixels(new Rect(0, 0, targetCamera.pixelWidth, targetCamera.pixelHeight), 0, 0);
