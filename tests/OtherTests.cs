@@ -81,8 +81,7 @@ public class OtherTests : GameTest
         Assert.NotSame(before, Find("Console"));
         Player.Frame();
         Player.KeyDown(KeyCode.Tab);
-        Player.Run(2 * Player.FrameTime);
-        Command("LoadLevel(MenuLevel)");
+        Command("LoadLevel(MenuLevel)"); // typed in the frame the console opens
         Assert.Equal("MenuLevel", Scene);
     }
 

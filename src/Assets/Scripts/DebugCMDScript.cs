@@ -50,9 +50,6 @@ public class DebugCMDScript : MonoBehaviour {
 			cmdString = GUI.TextField(new Rect(0f, Screen.height - cmdHeight, Screen.width, cmdHeight), cmdString, textFieldGUIStyle);
 			GUI.FocusControl("cmdTextField");
 		}
-		if (Input.GetKeyDown(KeyCode.Tab)) {
-			isShowCMD = !isShowCMD;
-		}
 
 	}
 
