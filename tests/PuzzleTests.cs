@@ -179,6 +179,7 @@ public class PuzzleTests : GameTest
         Assert.Equal("40", oven.puzzleFerSecondDegreeHandleScript.secondTextMesh.text);
         Tap(0, 97);
         Assert.NotNull(Find("StartSprite"));
+        Player.Run(2);
         Assert.NotNull(Find("Fire"));
         Assert.True(SaveManagerScript.IsActivateState(6));
         Assert.Equal(2, Lines(7.5f).Count);

@@ -45,9 +45,11 @@ public class PuzzleFerManagerScript : MonoBehaviour {
     if (canCheck) {
       if (shouldCountTimeForClosePuzzle) {
         curClosePuzzleDelayTime += Time.deltaTime;
-        canCheck = false;
-        StartCoroutine(DoWinIEnumerator());
-        curClosePuzzleDelayTime = -1000f;
+        if (curClosePuzzleDelayTime >= closePuzzleDelayTime) {
+          canCheck = false;
+          StartCoroutine(DoWinIEnumerator());
+          curClosePuzzleDelayTime = -1000f;
+        }
       }
     }
   }
