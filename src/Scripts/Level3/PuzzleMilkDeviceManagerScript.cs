@@ -32,7 +32,7 @@ public class PuzzleMilkDeviceManagerScript : MonoBehaviour {
 					puzzleDeviceDeviceScripts[i].lastTouchedDevicePlaceScript.isEmpty = true;
 					puzzleDeviceDeviceScripts[i].lastTouchedDevicePlaceScript = null;
 				}
-				transform.rotation = Quaternion.Euler(Vector3.zero);
+				puzzleDeviceDeviceScripts[i].transform.rotation = Quaternion.Euler(Vector3.zero);
 			}
 		});
 
