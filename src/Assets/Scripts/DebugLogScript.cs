@@ -16,6 +16,7 @@ public class DebugLogScript : MonoBehaviour {
 				logTextCurTimeList[i] = 0;
 				logTextList.RemoveAt(i);
 				logTextCurTimeList.RemoveAt(i);
+				i--;
 			}
 		}
 	}
