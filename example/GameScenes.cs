@@ -133,7 +133,7 @@ public static class GameScenes
         characterScript.collider2DComponnent = body;
         characterScript.puzzle10ObjectItemGameObjectsForActivate = new GameObject[0];
         characterScript.targetPointTransform = Make("TargetPoint", root, 0, -2.5f).transform;
-        cameraScript.inSideCharacterGameObject = Make("InSideCharacter", character);
+        cameraScript.inSideCharacterGameObject = Make("InSideCharacter", character, 0, -2.5f);
         cameraScript.outSideCharacterGameObject = Make("OutSideCharacter", character, 0, -2.5f, false);
         cameraScript.prayerRoomCharacterGameObject = Make("PrayerRoomCharacter", character, 0, -2.5f, false);
         characterScript.characterAnimators = new[] {
