@@ -418,7 +418,7 @@ public class PuzzleTests : GameTest
         Assert.True(GameManagerScript.inventoryManagerScript.HasItem(106));
         Assert.False(GameManagerScript.inventoryManagerScript.HasItem(105));
 
-        // A new game in the same session: the egg waits for the hen again.
+        // Loaded again in the same session: the egg waits for the hen again.
         WokenUp();
         Load("GameLevel");
         egg = Item<PuzzleMorghPickUpEggUsableItemScript>("Egg", 3);

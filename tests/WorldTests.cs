@@ -430,7 +430,7 @@ public class WorldTests : GameTest
         Assert.NotNull(Find("PuzzleCake"));
         Assert.True(NoteBookScript.IsPageAdded(0));
 
-        // A new game in the same session: the box wants the car and the pencil case again.
+        // Loaded again in the same session: the box wants the car and the pencil case again.
         WokenUp();
         Load("GameLevel");
         box = Item<MahdiyarRoomBoxUsableItemScript>("Box", 2);
