@@ -34,7 +34,7 @@ public class FirstMenuScript : MonoBehaviour
         soundIsOn = PlayerPrefs.GetInt("soundIsOn", 1) == 1;
         FixSoundButton();
 
-        if (!SaveManagerScript.IsActivateState(SaveManagerScript.MahdieyarActivateStateType.TenSaveChoicePagePlayed))
+        if (!SaveManagerScript.IsActivateState(0))
         {
             playButton.image.sprite = bigStartNewGameButtonSprite;
             newGameButton.gameObject.SetActive(false);
@@ -91,7 +91,7 @@ public class FirstMenuScript : MonoBehaviour
 
         playButton.onClick.AddListener(delegate
         {
-            if (SaveManagerScript.IsActivateState(SaveManagerScript.MahdieyarActivateStateType.TenSaveChoicePagePlayed))
+            if (SaveManagerScript.IsActivateState(0))
                 LoadingLevelManagerScript.LoadLevel("GameLevel");
             else
                 LoadingLevelManagerScript.LoadLevel("StartVideoLevel");

@@ -233,14 +233,6 @@ public class SaveManagerScript : MonoBehaviour {
         return (PlayerPrefs.GetInt(IS_STATE_COMPLATE_VLNAME + index, -1) == 1);
     }
 
-    public enum MahdieyarActivateStateType{
-        TenSaveChoicePagePlayed = 0
-    }
-
-    public static bool IsActivateState(MahdieyarActivateStateType stateType){
-        return IsActivateState((int)stateType);
-    }
-
 
 
     static void ActiveGameObjectArray(GameObject[] gameObjects){
