@@ -37,13 +37,13 @@ public class PuzzleMilkDeviceManagerScript : MonoBehaviour {
 		});
 
 		GameManagerScript.hintButton.onClick.AddListener (delegate(){
-			if(gameObject.activeSelf && HintButtonManagerScript.canHint && !SaveManagerScript.IsActivateState(0x04) )
+			if(gameObject.activeSelf && HintButtonManagerScript.canHint && !SaveManagerScript.IsActivateState(4) )
 			{
 				HintButtonManagerScript.curPuzzleUseTime = 0;
 				bestScoreGameObject.SetActive(true);
 				bestScore2GameObject.SetActive(true);
 				deActiveAfterWin.SetActive(false);
-				SaveManagerScript.ActivateState(0x04, false);
+				SaveManagerScript.ActivateState(4, false);
 				GameManagerScript.StartOrEndPuzzleMilkDevice(false);
 
 			}
@@ -58,12 +58,12 @@ public class PuzzleMilkDeviceManagerScript : MonoBehaviour {
 		if(!isPuzzleEnd)
 		{
 			CheckForEndPuzzle();
-			if(isPuzzleEnd && !SaveManagerScript.IsActivateState(0x04))
+			if(isPuzzleEnd && !SaveManagerScript.IsActivateState(4))
 			{
 				bestScoreGameObject.SetActive(true);
 				bestScore2GameObject.SetActive(true);
 				deActiveAfterWin.SetActive(false);
-				SaveManagerScript.ActivateState(0x04, false);
+				SaveManagerScript.ActivateState(4, false);
 			}
 		}
 		else

@@ -73,7 +73,7 @@ public class PuzzleOloomManagerScript : MonoBehaviour {
 				});
 				
 				GameManagerScript.hintButton.onClick.AddListener (delegate(){
-					if(gameObject.activeSelf && HintButtonManagerScript.canHint && !SaveManagerScript.IsActivateState(0x0A) && GameManagerScript.cameraScript.curState == CameraScript.STATE_PUZZLE_OLOOM)
+					if(gameObject.activeSelf && HintButtonManagerScript.canHint && !SaveManagerScript.IsActivateState(10) && GameManagerScript.cameraScript.curState == CameraScript.STATE_PUZZLE_OLOOM)
 					{
 						HintButtonManagerScript.curPuzzleUseTime = 0;
 						Finish ();
@@ -174,7 +174,7 @@ public class PuzzleOloomManagerScript : MonoBehaviour {
 			finished = true;
 			GameManagerScript.cameraScript.FadeOutIn(()=>{
 				GameManagerScript.cameraScript.GoToClassRoom();
-				SaveManagerScript.ActivateState(0x0A, false);
+				SaveManagerScript.ActivateState(10, false);
 			});
 		}
 

@@ -85,7 +85,7 @@ public class PuzzlePaintManagerScript : MonoBehaviour {
 				finishedWorked = true;
 				GameManagerScript.cameraScript.FadeOutIn(()=>{
 					GameManagerScript.cameraScript.GoToSchool();
-					SaveManagerScript.ActivateState(0x0C, false);
+					SaveManagerScript.ActivateState(12, false);
 				});
 			}
 		}
