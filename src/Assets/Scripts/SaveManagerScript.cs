@@ -145,7 +145,7 @@ public class SaveManagerScript : MonoBehaviour {
 
         if (IsActivateState(0)){
             float lastXPos = PlayerPrefs.GetFloat("lastXPosition", 0f);
-            GameManagerScript.cameraScript.GoToState(PlayerPrefs.GetInt("lastState", 1));
+            GameManagerScript.cameraScript.GoToState(PlayerPrefs.GetInt("lastState", CameraScript.STATE_HAL_AND_KITCHEN));
             GameManagerScript.characterScript.transform.position =
                 new Vector3(lastXPos, GameManagerScript.characterScript.transform.position.y, GameManagerScript.characterScript.transform.position.z);
             GameManagerScript.characterScript.ReverceTarget();
