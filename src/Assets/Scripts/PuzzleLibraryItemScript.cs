@@ -49,9 +49,6 @@ public class PuzzleLibraryItemScript : DraggableClass {
         if (box2DComponent.IsTouching(GameManagerScript.puzzleCameraOutBoundCollider2D)) {
           transform.position = firstPositionInStartOfTouch;
         }
-        if (box2DComponent.IsTouching(GameManagerScript.puzzleCameraOutBoundCollider2D)) {
-          transform.position = firstPositionInStartOfTouch;
-        }
       }
     } else {
       canDragAndTouch = false;

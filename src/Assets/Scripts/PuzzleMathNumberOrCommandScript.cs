@@ -51,9 +51,6 @@ public class PuzzleMathNumberOrCommandScript : DraggableClass{
       if (collider2DComponent.IsTouching(GameManagerScript.puzzleCameraOutBoundCollider2D)) {
         transform.position = lastPositionInOutOfOutBound;
       }
-      if (collider2DComponent.IsTouching(GameManagerScript.puzzleCameraOutBoundCollider2D)) {
-        transform.position = lastPositionInOutOfOutBound;
-      }
     }
   }
 }

@@ -57,9 +57,6 @@ public class PuzzleMilkDeviceDeviceScript : DraggableClass {
       if (collider2DComponent.IsTouching(GameManagerScript.puzzleCameraOutBoundCollider2D)) {
         transform.position = firstPositioninStartTouching;
       }
-      if (collider2DComponent.IsTouching(GameManagerScript.puzzleCameraOutBoundCollider2D)) {
-        transform.position = firstPositioninStartTouching;
-      }
     }
   }
 }

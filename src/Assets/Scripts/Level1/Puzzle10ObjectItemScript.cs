@@ -49,9 +49,6 @@ public class Puzzle10ObjectItemScript : DraggableClass {
             if (polyginCollider2DComponent.IsTouching(GameManagerScript.puzzleCameraOutBoundCollider2D)) {
                 transform.position = firstPosition;
             }
-            if (polyginCollider2DComponent.IsTouching(GameManagerScript.puzzleCameraOutBoundCollider2D)) {
-                transform.position = firstPosition;
-            }
         }
     }
     private void OnOverlapWithOther(Collider2D other){

@@ -55,9 +55,6 @@ public class PuzzleAudioDeviceItemScript : DraggableClass {
             if (collider2DComponent.IsTouching(GameManagerScript.puzzleCameraOutBoundCollider2D)) {
                 transform.position=firstPositioninStartTouching;
             }
-            if (collider2DComponent.IsTouching(GameManagerScript.puzzleCameraOutBoundCollider2D)) {
-                transform.position=firstPositioninStartTouching;
-            }
         }
     }
 }
