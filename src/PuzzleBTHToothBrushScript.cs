@@ -132,7 +132,7 @@ public class PuzzleBTHToothBrushScript : DraggableItemClass
                 }
                 else
                 {
-                    transform.rotation = Quaternion.Euler(0, 0, 0); ;
+                    transform.rotation = Quaternion.Euler(0, 0, 0);
                 }
 
                 placeHintCollider2D.gameObject.SetActive(false);

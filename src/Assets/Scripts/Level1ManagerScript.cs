@@ -87,7 +87,6 @@ public class Level1ManagerScript : MonoBehaviour
         puzzleBTHHoleInnerLoadingScript = _puzzleBTHHoleInnerLoadingScript;
         puzzleBTHToothBrushInnerLoadingScript = _puzzleBTHToothBrushInnerLoadingScript;
         puzzleBTHCombInnerLoadingScript = _puzzleBTHCombInnerLoadingScript;
-        puzzleBTHToothBrushInnerLoadingScript = _puzzleBTHToothBrushInnerLoadingScript;
         puzzleBTHToothBrushingInnerLoadingScript = _puzzleBTHToothBrushingInnerLoadingScript;
         puzzleBTHFaceScript = _puzzleBTHFaceScript;
 
