@@ -6,8 +6,6 @@ public class PuzzleCakeManagerScript : MonoBehaviour
 {
     public PuzzleCakeArdScript puzleCakeAradScript;
 
-    private static UnityEngine.Events.UnityAction bo;
-
 	// Use this for initialization
 	void Start ()
     {

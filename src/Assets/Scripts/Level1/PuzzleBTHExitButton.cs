@@ -4,7 +4,6 @@ using UnityEngine.Events;
 
 public class PuzzleBTHExitButton : MonoBehaviour {
     public Button exitButton;
-    static UnityAction bl;
 
     void Start () {
         exitButton.onClick.AddListener (delegate {
