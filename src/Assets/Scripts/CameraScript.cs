@@ -83,8 +83,7 @@ public class CameraScript : MonoBehaviour {
 	}
 
 	void InitializeCameraWorldWidth() {
-		Vector3 vector3 = new Vector3(Camera.main.pixelWidth, 0);
-		cameraWorldWidth = Camera.main.ScreenToWorldPoint (vector3).x - transform.position.x;
+		cameraWorldWidth = Camera.main.ScreenToWorldPoint (new Vector3(Camera.main.pixelWidth, 0)).x - transform.position.x;
 		cameraWorldWidth *= 2;
 	}
 

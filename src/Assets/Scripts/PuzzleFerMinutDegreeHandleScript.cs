@@ -26,8 +26,7 @@ public class PuzzleFerMinutDegreeHandleScript : TouchableClass {
       angle %= 360f;
       curMinut = (int)((angle / 90f * 15f) % 60);
       curMinut -= curMinut % 5;
-      var curMinutStr = curMinut.ToString("00");
-      secondTextMesh.text = curMinutStr;
+      secondTextMesh.text = curMinut.ToString("00");
     }
   }
   private float LookAtAndGetAngle(Vector3 targetPosition) {

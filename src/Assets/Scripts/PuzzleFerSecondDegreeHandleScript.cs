@@ -26,8 +26,7 @@ public class PuzzleFerSecondDegreeHandleScript : TouchableClass {
       angle %= 360f;
       curSecond = (int)((angle / 90f * 15f) % 59);
       curSecond -= curSecond % 5;
-      var curSecondStr = curSecond.ToString("00");
-      secondTextMesh.text = curSecondStr;
+      secondTextMesh.text = curSecond.ToString("00");
     }
   }
   private float LookAtAndGetAngle(Vector3 targetPosition) {
