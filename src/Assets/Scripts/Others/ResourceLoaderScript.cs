@@ -58,10 +58,10 @@ public class ResourceLoaderScript
     {
 
 		//ビルド後のロード
-		Sprite[] planetImageArray = Resources.LoadAll<Sprite>(path + spriteName);
-		spriteRendererComponent.sprite = planetImageArray[spriteIndex];
+		Sprite[] spriteArray = Resources.LoadAll<Sprite>(path + spriteName);
+		spriteRendererComponent.sprite = spriteArray[spriteIndex];
 
-		System.Array.Clear(planetImageArray, 0, planetImageArray.Length);
+		System.Array.Clear(spriteArray, 0, spriteArray.Length);
 		isLoaded = true;
 	}
 	/// <summary>
