@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 35 to 40: van, debug console, endless background, atmosphere, room art, camera texture.
+// The van, debug console, endless background, atmosphere, room art, camera texture.
 public class OtherTests : GameTest
 {
     static CameraScript Cam { get { return GameManagerScript.cameraScript; } }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 23 to 34: every puzzle solved by input, with one wrong move, its state and its closing.
+// Every puzzle solved by input, with one wrong move, its state and its closing.
 public class PuzzleTests : GameTest
 {
     static GameObject Game { get { return Find("Game"); } }

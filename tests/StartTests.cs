@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 8: start and menus, save and resume.
+// Start and menus, save and resume.
 public class StartTests : GameTest
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 9 to 22: the game world.
+// The game world.
 public class WorldTests : GameTest
 {
     static CameraScript Cam { get { return GameManagerScript.cameraScript; } }
